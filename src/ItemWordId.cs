@@ -1,0 +1,327 @@
+namespace RALDATIA
+{
+    public enum ItemWordId : ushort
+    {
+        /// <summary>
+        /// Zero is NO_WORD, so real words start at 1.
+        /// </summary>
+        NO_WORD = 0x0000,
+        /// <summary>
+        /// Weapon words 0x01 to 0x2F have the same values as the matching ItemPtr weapons, except
+        /// 0x2D, where ItemPtr has FineLongBow.
+        /// </summary>
+        BattleAxe = 0x0001,
+        HandAxe = 0x0002,
+        Bardiche = 0x0003,
+        BecDeCorbin = 0x0004,
+        BillGuisarme = 0x0005,
+        BoStick = 0x0006,
+        Club = 0x0007,
+        Dagger = 0x0008,
+        Dart = 0x0009,
+        Fauchard = 0x000A,
+        FauchardFork = 0x000B,
+        Flail = 0x000C,
+        MilitaryFork = 0x000D,
+        Glaive = 0x000E,
+        GlaiveGuisarme = 0x000F,
+        Guisarme = 0x0010,
+        GuisarmeVoulge = 0x0011,
+        Halberd = 0x0012,
+        LucernHammer = 0x0013,
+        Hammer = 0x0014,
+        Javelin = 0x0015,
+        JoStick = 0x0016,
+        Mace = 0x0017,
+        MorningStar = 0x0018,
+        Partisan = 0x0019,
+        MilitaryPick = 0x001A,
+        AwlPike = 0x001B,
+        Quarrel = 0x001C,
+        Ranseur = 0x001D,
+        Scimitar = 0x001E,
+        Spear = 0x001F,
+        Spetum = 0x0020,
+        QuarterStaff = 0x0021,
+        BastardSword = 0x0022,
+        BroadSword = 0x0023,
+        LongSword = 0x0024,
+        ShortSword = 0x0025,
+        TwoHandedSword = 0x0026,
+        Trident = 0x0027,
+        Voulge = 0x0028,
+        CompositeLongBow = 0x0029,
+        CompositeShortBow = 0x002A,
+        LongBow = 0x002B,
+        ShortBow = 0x002C,
+        HeavyCrossbow = 0x002D,
+        LightCrossbow = 0x002E,
+        Sling = 0x002F,
+        Mail = 0x0030,
+        Armor = 0x0031,
+        Leather = 0x0032,
+        Padded = 0x0033,
+        Studded = 0x0034,
+        /// <summary>
+        /// This Ring at 0x35 sits among the armor words. The other Ring word is Ring_66 at 0x42.
+        /// </summary>
+        Ring = 0x0035,
+        Scale = 0x0036,
+        Chain = 0x0037,
+        Splint = 0x0038,
+        Banded = 0x0039,
+        Plate = 0x003A,
+        Shield = 0x003B,
+        Woods = 0x003C,
+        Arrow = 0x003D,
+        PirateMedallion = 0x003E,
+        Ticket = 0x003F,
+        Potion = 0x0040,
+        Scroll = 0x0041,
+        /// <summary>
+        /// A numeric suffix gives the decimal code and tells a repeated spelling apart: Ring_66 is
+        /// 0x42 = 66, while Ring is 0x35.
+        /// </summary>
+        Ring_66 = 0x0042,
+        Rod = 0x0043,
+        Stave = 0x0044,
+        Wand = 0x0045,
+        Orb = 0x0046,
+        Amulet = 0x0047,
+        DragonBreath = 0x0048,
+        Bag = 0x0049,
+        Defoliation = 0x004A,
+        IceStorm = 0x004B,
+        Book = 0x004C,
+        Boots = 0x004D,
+        HornetsNest = 0x004E,
+        Bracers = 0x004F,
+        Piercing = 0x0050,
+        /// <summary>
+        /// Brooch (0x51) and Broach (0xC7) are different codes, so lookups by spelling must use the
+        /// exact name.
+        /// </summary>
+        Brooch = 0x0051,
+        ElfinChain = 0x0052,
+        Magedom = 0x0053,
+        DL0 = 0x0054,
+        Dexterity = 0x0055,
+        Fumbling = 0x0056,
+        Chime = 0x0057,
+        Cloak = 0x0058,
+        Crystal = 0x0059,
+        Cube = 0x005A,
+        Cubic = 0x005B,
+        TheDwarves = 0x005C,
+        Decanter = 0x005D,
+        Gloves = 0x005E,
+        Drums = 0x005F,
+        Dust = 0x0060,
+        Thievery = 0x0061,
+        Hat = 0x0062,
+        Flask = 0x0063,
+        Gauntlets = 0x0064,
+        Gem = 0x0065,
+        Girdle = 0x0066,
+        Helm = 0x0067,
+        Horn = 0x0068,
+        Stupidity = 0x0069,
+        Incense = 0x006A,
+        Stone = 0x006B,
+        IounStone = 0x006C,
+        /// <summary>
+        /// Javelin_109 is 0x6D = 109, separate from Javelin at 0x15.
+        /// </summary>
+        Javelin_109 = 0x006D,
+        Jewel = 0x006E,
+        Ointment = 0x006F,
+        ScrawledNote = 0x0070,
+        ScarletAnd = 0x0071,
+        Manual = 0x0072,
+        Incandescent = 0x0073,
+        DeepRed = 0x0074,
+        Pink = 0x0075,
+        Mirror = 0x0076,
+        Necklace = 0x0077,
+        AndGreen = 0x0078,
+        Blue = 0x0079,
+        Pearl = 0x007A,
+        Powerlessness = 0x007B,
+        Vermin = 0x007C,
+        Pipes = 0x007D,
+        Hole = 0x007E,
+        DragonHunter = 0x007F,
+        Robe = 0x0080,
+        Rope = 0x0081,
+        FrostFireSword = 0x0082,
+        Berserker = 0x0083,
+        Scarab = 0x0084,
+        Spade = 0x0085,
+        Sphere = 0x0086,
+        Blessed = 0x0087,
+        Talisman = 0x0088,
+        Tome = 0x0089,
+        /// <summary>
+        /// Trident_138 is 0x8A = 138, separate from Trident at 0x27.
+        /// </summary>
+        Trident_138 = 0x008A,
+        Grimoire = 0x008B,
+        Well = 0x008C,
+        Wings = 0x008D,
+        Vial = 0x008E,
+        Lantern = 0x008F,
+        SacredSceptre = 0x0090,
+        FlaskofOil = 0x0091,
+        TenftPole = 0x0092,
+        ExtraHealing = 0x0093,
+        Iron = 0x0094,
+        Reflective = 0x0095,
+        IronRations = 0x0096,
+        StandardRations = 0x0097,
+        HolySymbol = 0x0098,
+        HolyWatervial = 0x0099,
+        UnholyWatervial = 0x009A,
+        Barding = 0x009B,
+        Dragon = 0x009C,
+        Lightning = 0x009D,
+        Saddle = 0x009E,
+        Staff = 0x009F,
+        Drow = 0x00A0,
+        CorruptedItem = 0x00A1,
+        /// <summary>
+        /// Plus1 to Plus5 take the consecutive codes 0xA2 to 0xA6.
+        /// </summary>
+        Plus1 = 0x00A2,
+        Plus2 = 0x00A3,
+        Plus3 = 0x00A4,
+        Plus4 = 0x00A5,
+        Plus5 = 0x00A6,
+        of = 0x00A7,
+        Vulnerability = 0x00A8,
+        /// <summary>
+        /// Cloak_169 is 0xA9 = 169, separate from Cloak at 0x58.
+        /// </summary>
+        Cloak_169 = 0x00A9,
+        Displacement = 0x00AA,
+        Torches = 0x00AB,
+        Oil = 0x00AC,
+        Swiftness = 0x00AD,
+        Tapestry = 0x00AE,
+        Spine = 0x00AF,
+        Copper = 0x00B0,
+        Silver = 0x00B1,
+        Nickel = 0x00B2,
+        Gold = 0x00B3,
+        Platinum = 0x00B4,
+        /// <summary>
+        /// Ointment_181 is 0xB5 = 181, separate from Ointment at 0x6F.
+        /// </summary>
+        Ointment_181 = 0x00B5,
+        Doubloon = 0x00B6,
+        Sheet = 0x00B7,
+        Strength = 0x00B8,
+        Healing = 0x00B9,
+        Holding = 0x00BA,
+        Extra = 0x00BB,
+        GaseousForm = 0x00BC,
+        Slipperiness = 0x00BD,
+        Jewelled = 0x00BE,
+        Flying = 0x00BF,
+        ofDefense = 0x00C0,
+        Fear = 0x00C1,
+        Disappearance = 0x00C2,
+        MoleAntMight = 0x00C3,
+        /// <summary>
+        /// LeatherArmor (0xC4) is one word, distinct from Leather (0x32) and Armor (0x31).
+        /// </summary>
+        LeatherArmor = 0x00C4,
+        /// <summary>
+        /// Chain_197 is 0xC5 = 197, separate from Chain at 0x37.
+        /// </summary>
+        Chain_197 = 0x00C5,
+        Pendant = 0x00C6,
+        Broach = 0x00C7,
+        OfStriking = 0x00C8,
+        /// <summary>
+        /// Minus1 to Minus3 take the consecutive codes 0xC9 to 0xCB.
+        /// </summary>
+        Minus1 = 0x00C9,
+        Minus2 = 0x00CA,
+        Minus3 = 0x00CB,
+        LightningBolt = 0x00CC,
+        FireResistance = 0x00CD,
+        MagicMissiles = 0x00CE,
+        Save = 0x00CF,
+        PrstScroll = 0x00D0,
+        MageScroll = 0x00D1,
+        /// <summary>
+        /// With1Spell to With3Spells take the consecutive codes 0xD2 to 0xD4.
+        /// </summary>
+        With1Spell = 0x00D2,
+        With2Spells = 0x00D3,
+        With3Spells = 0x00D4,
+        ProtScroll = 0x00D5,
+        Jewelry = 0x00D6,
+        Fine = 0x00D7,
+        Huge = 0x00D8,
+        Bone = 0x00D9,
+        /// <summary>
+        /// Gold_218 is 0xDA = 218, separate from Gold at 0xB3.
+        /// </summary>
+        Gold_218 = 0x00DA,
+        Key = 0x00DB,
+        /// <summary>
+        /// DL8, DL4, DL6 and DL7 take 0xDC to 0xDF in that order, not in the order of their digits.
+        /// </summary>
+        DL8 = 0x00DC,
+        DL4 = 0x00DD,
+        DL6 = 0x00DE,
+        DL7 = 0x00DF,
+        OfProtection = 0x00E0,
+        Paralyzation = 0x00E1,
+        Map = 0x00E2,
+        Invisibility = 0x00E3,
+        Missiles = 0x00E4,
+        Shadows = 0x00E5,
+        ColdResistance = 0x00E6,
+        Covered = 0x00E7,
+        Efreeti = 0x00E8,
+        Bottle = 0x00E9,
+        MissileAttractor = 0x00EA,
+        Letter = 0x00EB,
+        SecrDoorAndTrapDet = 0x00EC,
+        WithToucanEmblem = 0x00ED,
+        FeatherFalling = 0x00EE,
+        GiantStrength = 0x00EF,
+        ofLife = 0x00F0,
+        FlameTongueSword = 0x00F1,
+        Fireballs = 0x00F2,
+        Spiritual = 0x00F3,
+        Boulder = 0x00F4,
+        Diamond = 0x00F5,
+        Emerald = 0x00F6,
+        Opal = 0x00F7,
+        Sapphire = 0x00F8,
+        OfJolith = 0x00F9,
+        BlessedCrystal = 0x00FA,
+        ofHealth = 0x00FB,
+        Wooden = 0x00FC,
+        Plus3vsUndead = 0x00FD,
+        Pass = 0x00FE,
+        /// <summary>
+        /// 0xFF = 255 is the largest code that fits in a byte.
+        /// </summary>
+        Cursed = 0x00FF,
+        /// <summary>
+        /// From 0x0100 = 256 on, the codes exceed a byte, so any storage narrower than ushort would
+        /// truncate them.
+        /// </summary>
+        Guardian = 0x0100,
+        Defender = 0x0101,
+        Ale = 0x0102,
+        Mead = 0x0103,
+        JugOf = 0x0104,
+        JoStickOf = 0x0105,
+        TheNorthWind = 0x0106,
+    }
+}
