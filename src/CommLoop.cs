@@ -1,0 +1,9 @@
+namespace RALDATIA
+{
+    /// <summary>
+    /// The connection loop that raises IncomingNotificationDelegate.
+    /// </summary>
+    public class CommLoop
+    {
+    }
+}

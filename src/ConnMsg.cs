@@ -1,0 +1,9 @@
+namespace RALDATIA
+{
+    /// <summary>
+    /// A message received on a CommLoop.
+    /// </summary>
+    public class ConnMsg
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace RALDATIA
+{
+    /// <summary>
+    /// One entry of an ErrorReview.
+    /// </summary>
+    public class ErrorItem
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace RALDATIA
+{
+    /// <summary>
+    /// The error list that raises LinkClickedDelegate.
+    /// </summary>
+    public class ErrorReview
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace RALDATIA
+{
+    /// <summary>
+    /// The args of LookupEventHandler.
+    /// </summary>
+    public class LookupEventArgs : EventArgs
+    {
+    }
+}

@@ -1,0 +1,35 @@
+using System.Diagnostics;
+
+namespace RALDATIA
+{
+    /// <summary>
+    /// Holds a byte as an ssbyte with the same bits, so it is scrambled and checked the same way.
+    /// </summary>
+    [DebuggerStepThrough]
+    [DebuggerDisplay("{Value}")]
+    public struct subyte
+    {
+        ssbyte _value;
+        public subyte(byte value)
+        {
+            _value = unchecked((sbyte)value);
+        }
+
+        public static implicit operator byte(subyte right)
+        {
+            return unchecked((byte)(sbyte)right._value);
+        }
+
+        public static implicit operator subyte(byte right)
+        {
+            return new subyte(right);
+        }
+
+        public byte Value { get => this; set => this = value; }
+
+        public override string ToString()
+        {
+            return Value.ToString();
+        }
+    }
+}
