@@ -123,7 +123,7 @@ namespace RALDATIA {
 		}
 
 		public static GenRecType Create ( ItemPtr type, byte count, ItemWordId first, ItemWordId middle, ItemWordId last, IdentifiedWord ident, sbyte plus, sbyte plusSave, ItemAttribute attr, ushort encumberance, ushort value ) {
-			return Create( type, count, first, middle, last, ident, plus, plusSave, attr, encumberance, value, 0,0,0 );
+			return Create( type, count, first, middle, last, ident, plus, plusSave, attr, encumberance, value, (byte)0,(byte)0,(byte)0 );
 		}
 
 		/// <summary>
