@@ -5,7 +5,7 @@ using System.Text;
 
 namespace RALDATIA {
 	/// <summary>
-	/// Profession levels per character, indexed by (int)CharProfession over 8 slots. Enumerating
+	/// Profession levels per character, indexed by (int)CharProfession over 10 slots. Enumerating
 	/// yields every profession whose level is at least 1.
 	/// </summary>
 	public class CharRecProfessions : IEnumerable, IXmlIE {
@@ -17,8 +17,8 @@ namespace RALDATIA {
 		public ssbyte<LevelType>[]    PreviousLevel;		// prior levels for multiclasses only
 
 		public CharRecProfessions() {
-			this.CurrentLevel = new ssbyte<LevelType>[8];
-			this.PreviousLevel = new ssbyte<LevelType>[8];
+			this.CurrentLevel = new ssbyte<LevelType>[10];
+			this.PreviousLevel = new ssbyte<LevelType>[10];
 		}
 
 		
@@ -26,8 +26,8 @@ namespace RALDATIA {
 			// The arrays are replaced after MemberwiseClone so the copy doesn't share level arrays
 			// with this instance.
 			var copy = (CharRecProfessions)MemberwiseClone();
-			copy.CurrentLevel = new ssbyte<LevelType>[8];
-			copy.PreviousLevel = new ssbyte<LevelType>[8];
+			copy.CurrentLevel = new ssbyte<LevelType>[10];
+			copy.PreviousLevel = new ssbyte<LevelType>[10];
 			Array.Copy( this.CurrentLevel, copy.CurrentLevel, this.CurrentLevel.Length );
 			Array.Copy( this.PreviousLevel, copy.PreviousLevel, this.PreviousLevel.Length );
 			return copy;
@@ -193,8 +193,8 @@ namespace RALDATIA {
 				// and @Class then overrides it.
 				CheckProfession( w, ( (CharProfession)i ).ToString(), i, this.CurrentLevel, ref HighestLevel, ref _clss );
 			}
-			// single class could have been found and it might be wrong, so we need the mask to force it
-			this.clss = GetCharProfession( w, "@Class" );
+			// a single class was found from the levels; @Class, written for a multi-profession, overrides it
+			if ( w.SelectNode( "@Class" ).Valid ) this.clss = GetCharProfession( w, "@Class" );
 
 			// we're going to use the same logic here with the prior class.
 			var p = n.SelectNode( "Previous" );
@@ -286,9 +286,9 @@ namespace RALDATIA {
 			#region IEnumerator Members
 
 			public bool MoveNext () {
-				// Visits slots 0 to 7, the size of the level arrays, and skips professions with no
+				// Visits slots 0 to 9, the size of the level arrays, and skips professions with no
 				// level.
-				while ( position < 7 ) {
+				while ( position < 9 ) {
 					position++;
 					if ( t.Is( (CharProfession) position ) ) return true;
 				}

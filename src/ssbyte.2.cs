@@ -31,6 +31,11 @@ namespace RALDATIA
             return new ssbyte<T>(right);
         }
 
+        public static implicit operator ssbyte<T>(sbyte right)
+        {
+            return new ssbyte<T> { _value = right };
+        }
+
         public static implicit operator sbyte(ssbyte<T> right)
         {
             return right._value.Value;
