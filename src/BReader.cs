@@ -1,3 +1,5 @@
+using System.Text;
+
 namespace RALDATIA
 {
     /// <summary>
@@ -31,6 +33,23 @@ namespace RALDATIA
         public short ReadShort()
         {
             return unchecked((short)(ReadByte() | ReadByte() << 8));
+        }
+
+        public ushort ReadUShort()
+        {
+            return unchecked((ushort)ReadShort());
+        }
+
+        /// <summary>
+        /// A string stands as the mark 01 01, a ushort length and that many bytes of text.
+        /// </summary>
+        public string ReadString()
+        {
+            ReadShort();
+            var length = ReadUShort();
+            var text = Encoding.UTF8.GetString(_data, _pos, length);
+            _pos += length;
+            return text;
         }
 
         public int ReadInt()

@@ -1,4 +1,3 @@
-using FWClient;
 using System;
 
 namespace RALDATIA

@@ -159,5 +159,7 @@ namespace RALDATIA
         i126,
         i127,
         i128,
+        PackA,
+        Dagger_8,
     }
 }

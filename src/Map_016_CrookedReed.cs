@@ -1,4 +1,4 @@
-using FW.NPCDefs;using FW.PictureDefs;using System;using System.Collections.Generic;using System.Linq;using System.Text;using System.Threading.Tasks;namespace RALDATIA.MapDefs;
+using System;using System.Collections.Generic;using System.Linq;using System.Text;using System.Threading.Tasks;namespace RALDATIA.MapDefs;
 /// <summary>
 /// Map 16 (Crooked Reed). The paired tables mcl_20/mcl_22 hold the x and y of each hidden-passage
 /// square, read at the same index, so both must keep the same length. mcl_1182/mcl_1185 and

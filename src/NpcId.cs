@@ -72,7 +72,7 @@ namespace RALDATIA
         MAGE_SPY,
 
         /// <summary>
-        /// Pinned at 65. The members after it count up implicitly and end with TYRIN at 105.
+        /// Pinned at 65. The members after it count up implicitly; TYRIN is 105.
         /// </summary>
         SPY_CAPTAIN = 65,
         TOUCAN_FIGHTER,
@@ -115,9 +115,44 @@ namespace RALDATIA
         RED_DRAGON,
         SORCERESS,
         TYRIN,
+        /// <summary>
+        /// The monsters below were added after TYRIN, so the codes above keep their values.
+        /// </summary>
+        ARCHER,
+        CLAY,
+        DAEMON,
+        DARK_ELF,
+        DWARF,
+        ELEPHANT,
+        ELF,
+        ENT,
+        F1384,
+        GELATINOUS_CUBE,
+        GHOST,
+        GIANT,
+        GNOME,
+        GOBLIN_CHIEF,
+        GREEN_URCHIN,
+        GREMLIN,
+        HIGH_WIGHT,
+        INVISIBLE_STALKER,
+        JACK_O_LANTERN,
+        MAGICIAN,
+        MERCENARY,
+        MERRY_MAN,
+        MONK,
+        NIGHT_SPIDER,
+        PHANTOM,
+        PHYBER_JACK,
+        RAT,
+        SLIME,
+        SORCEROR,
+        VAMPIRE,
+        WERE_RAT,
+        WIGHT,
 
         /// <summary>
-        /// 255 stays clear of the implicit numbering, which currently ends at 105.
+        /// 255 stays clear of the implicit numbering, which currently ends at 137.
         /// </summary>
         None = 0xFF
     }

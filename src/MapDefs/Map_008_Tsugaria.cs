@@ -3,7 +3,6 @@
 using System;
 using RALDATIA;
 using RALDATIA.MapDefs;
-using static RALDATIA.Function;
 
 namespace RALDATIA.MapDefs
 {

@@ -1,6 +1,3 @@
-using MCell;
-using static MCell.Modules;
-
 namespace RALDATIA.MapDefs
 {
     [Map]

@@ -1,6 +1,3 @@
-using RALDATIA.MapDefs.Utils;
-using RAGL;
-using RAGL.Renderer;
 using System;
 using System.Diagnostics;
 
