@@ -1,7 +1,8 @@
 // STAND-IN for the game server, which is not part of this code. It serves the map scripts through
 // IMclHandler so that the tests and the example can run them: it keeps memory, tables, flags and
 // the party's carried items, answers menus and input from answers the caller queues, and records
-// every other call in order. It does not fight, trade, heal or draw.
+// every other call in order. It does not fight, trade, heal or draw, and of the host's programs
+// it only carries out MoveForward.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -125,7 +126,18 @@ namespace RALDATIA.Stubs
         public void load_walls(int a, int b, int c) => Record(nameof(load_walls), a, b, c);
         public void save_table(int a, byte[] b, int c) => b[c] = (byte)a;
         public int get_table(byte[] a, int b) => a[b];
-        public void program(ProgramFunc a) => Record(nameof(program), a);
+        /// <summary>
+        /// MoveForward moves the party one square the way it faces (0 north, toward y 0, then
+        /// clockwise); the other programs are only recorded.
+        /// </summary>
+        public void program(ProgramFunc a)
+        {
+            Record(nameof(program), a);
+            if (a != ProgramFunc.MoveForward) return;
+            var facing = this[MemLoc.facing4];
+            this[MemLoc.pos_x] += facing == 1 ? 1 : facing == 3 ? -1 : 0;
+            this[MemLoc.pos_y] += facing == 2 ? 1 : facing == 0 ? -1 : 0;
+        }
         public void load_pic(PictureId a) => Record(nameof(load_pic), a);
 
         public void print(object a)

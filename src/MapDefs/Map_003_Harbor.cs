@@ -2331,7 +2331,7 @@ public class Map_003_Harbor : BaseMap
         if (cmp.lt) program(ProgramFunc.ExchangeCoin);
         compare(char_platinum, varlist890);
         if (cmp.lt) { mcl_2563(); return; }
-        char_platinum = (byte)(char_platinum - varlist890);
+        char_platinum -= varlist890;
         compare(0, 0);
         return;
     }

@@ -1,0 +1,226 @@
+using System.Linq;
+using RALDATIA.MapDefs;
+using RALDATIA.Stubs;
+using Xunit;
+
+namespace RALDATIA.Tests
+{
+    /// <summary>
+    /// The maps' scripts run through BaseMap.Run on the stand-in server, as the game server runs
+    /// them.
+    /// </summary>
+    public class MapScriptTests
+    {
+        static T Loaded<T>() where T : BaseMap, new()
+        {
+            var map = new T();
+            map.Load();
+            return map;
+        }
+
+        /// <summary>
+        /// The party stands on x,y facing the given way at noon, coming from another zone.
+        /// </summary>
+        static GameServer At(int x, int y, int facing, params string[] answers)
+        {
+            var server = new GameServer();
+            server[MemLoc.pos_x] = x;
+            server[MemLoc.pos_y] = y;
+            server[MemLoc.facing4] = facing;
+            server[MemLoc.time_hours] = 12;
+            server[MemLoc.party258] = 99;
+            foreach (var a in answers) server.Answers.Enqueue(a);
+            return server;
+        }
+
+        [Fact]
+        public void CrookedReedShopOpensAndBacksThePartyOut()
+        {
+            var server = At(6, 6, 0, "0");
+            Loaded<Map_016_CrookedReed>().Run(server, MclFunc.post_move);
+            Assert.Equal((int)ShopType.Shop, server[MemLoc.shop_type]);
+            Assert.Equal((int)SaleFactor.RegularPrice, server[MemLoc.sale_factor]);
+            Assert.Equal(new[] { "treasure 0, 0, 0, 0, 0, 0, 0, 5", "combat" },
+                server.Calls.SkipWhile(c => !c.StartsWith("treasure")).Take(2));
+            Assert.Equal((6, 7), (server[MemLoc.pos_x], server[MemLoc.pos_y]));
+            Assert.Equal(0, server[MemLoc.facing4]);
+        }
+
+        [Fact]
+        public void StepsOffTheEdgeHandOverToTheFirstAreaNamed()
+        {
+            var map = Loaded<Map_016_CrookedReed>();
+            var west = At(0, 9, 3);
+            west[MemLoc.off_map] = 1;
+            map.Run(west, MclFunc.pre_move);
+            Assert.Equal(AreaId.TwistedForestEast, west.NewArea);
+            Assert.Equal("new_mcl TwistedForestEast", west.Calls.Single());
+
+            var south = At(3, 15, 2);
+            south[MemLoc.off_map] = 1;
+            map.Run(south, MclFunc.pre_move);
+            Assert.Equal(AreaId.Cragspire, south.NewArea);
+
+            var gideon = At(5, 15, 2);
+            gideon[MemLoc.off_map] = 1;
+            Loaded<Map_012_Gideon>().Run(gideon, MclFunc.pre_move);
+            Assert.Null(gideon.NewArea);
+            Assert.Equal(255, gideon[MemLoc.blocked]);
+        }
+
+        [Fact]
+        public void StreetFightOutcomesLeadWhereTheScriptSays()
+        {
+            var map = Loaded<Map_016_CrookedReed>();
+            var lost = At(9, 12, 0);
+            lost[MemLoc.winner] = 128;
+            map.Run(lost, MclFunc.post_move);
+            Assert.Contains("load_monster WIDOW_MAKER, WIDOW_MAKER, 4, 0, WIDOW_MAKER", lost.Calls);
+            Assert.Equal((3, 15), (lost[MemLoc.pos_x], lost[MemLoc.pos_y]));
+            Assert.Contains("          'TO CRAGSPIRE'", lost.Text);
+
+            var fled = At(9, 12, 0);
+            fled[MemLoc.winner] = 129;
+            map.Run(fled, MclFunc.post_move);
+            Assert.Equal(new[] { "program MoveToPriorSpot", "program UpdatePositionAndView", "exit none" }, fled.Calls.Skip(fled.Calls.Count - 3));
+
+            var won = At(9, 12, 0, "0", "0");
+            won[MemLoc.winner] = 1;
+            map.Run(won, MclFunc.post_move);
+            Assert.Contains("program CompleteServerQuest", won.Calls);
+            Assert.Equal((15, 10), (won[MemLoc.pos_x], won[MemLoc.pos_y]));
+            Assert.Equal(AreaId.CrookedReedUnder, won.NewArea);
+        }
+
+        [Fact]
+        public void HarborInnTakesOnePlatiniumOfAnyPurse()
+        {
+            var server = At(0, 8, 2, "0");
+            server.Character.Platinum = 1000;
+            Loaded<Map_003_Harbor>().Run(server, MclFunc.post_move);
+            Assert.Equal(999, (int)server.Character.Platinum);
+            Assert.Contains("THE INNKEEPER CHANGES YOUR MONEY.  'YOU MAY REST NOW.'", server.Text);
+        }
+
+        [Fact]
+        public void InnAsksAndTakesPlatinumOrSaysThereIsNotEnough()
+        {
+            var map = Loaded<Map_103_NeverWinter>();
+            var no = At(5, 0, 0, "1");
+            no.Character.Platinum = 5;
+            map.Run(no, MclFunc.post_move);
+            Assert.Equal(5, (int)no.Character.Platinum);
+            Assert.Contains("step_back", no.Calls);
+            Assert.Equal(MclFunc.camp_time, no.ExitNext);
+
+            var poor = At(5, 0, 0, "0", "0");
+            map.Run(poor, MclFunc.post_move);
+            Assert.Contains("program ExchangeCoin", poor.Calls);
+            Assert.Contains("'YOU DON'T HAVE ENOUGH MONEY.'", poor.Text);
+            Assert.Contains("step_back", poor.Calls);
+
+            var paying = At(5, 0, 0, "0");
+            paying.Character.Platinum = 5;
+            map.Run(paying, MclFunc.post_move);
+            Assert.Equal(4, (int)paying.Character.Platinum);
+            Assert.DoesNotContain("step_back", paying.Calls);
+            Assert.DoesNotContain("program ExchangeCoin", paying.Calls);
+
+            var guard = At(5, 0, 0, "0");
+            guard.Rank = PlayerRank.FWB;
+            map.Run(guard, MclFunc.post_move);
+            Assert.Contains("THE INNKEEPER SAYS, 'THE CITY GUARD IS WELCOME ANYTIME... NO CHARGE, OF COURSE.'", guard.Text);
+        }
+
+        [Fact]
+        public void CampingGivesTheRestValuesOfTheSquare()
+        {
+            var map = Loaded<Map_008_Tsugaria>();
+            foreach (var (x, y, check, prob) in new[] { (5, 12, 0, 0), (0, 0, 144, 2), (4, 11, 1, 100) })
+            {
+                var server = At(x, y, 0);
+                server[MemLoc.train] = 124;
+                map.Run(server, MclFunc.camp_time);
+                Assert.Equal((check, prob), (server[MemLoc.rest_check], server[MemLoc.rest_prob]));
+                Assert.Equal(0, server[MemLoc.train]);
+            }
+        }
+
+        [Fact]
+        public void TsugariaCandleRiddleRewardsTheHour()
+        {
+            var map = Loaded<Map_008_Tsugaria>();
+            foreach (var (candle, exp) in new[] { ("12", true), ("11", false) })
+            {
+                var server = At(2, 11, 3, new[] { "0", candle }.Concat(Enumerable.Repeat("0", 6)).ToArray());
+                server[MemLoc.time_hours] = 0;
+                map.Run(server, MclFunc.post_move);
+                Assert.Contains("load_monster VAMPIRE, VAMPIRE, 2, 0, VAMPIRE", server.Calls);
+                Assert.Equal(exp, server.Calls.Contains("add_exp 5000, 1"));
+                Assert.Equal((5, 14), (server[MemLoc.pos_x], server[MemLoc.pos_y]));
+            }
+        }
+
+        [Fact]
+        public void GideonTrailFightIsWonOnce()
+        {
+            var map = Loaded<Map_012_Gideon>();
+            var first = At(4, 12, 2, "0", "0");
+            map.Run(first, MclFunc.post_move);
+            Assert.Contains("combat", first.Calls);
+            Assert.Contains("add_item_treasure 2004", first.Calls);
+            Assert.Equal((7, 15), (first[MemLoc.pos_x], first[MemLoc.pos_y]));
+
+            first.Calls.Clear();
+            first[MemLoc.pos_x] = 4;
+            first[MemLoc.pos_y] = 12;
+            map.Run(first, MclFunc.post_move);
+            Assert.DoesNotContain("combat", first.Calls);
+            Assert.Equal("exit none", first.Calls.Last());
+        }
+
+        [Fact]
+        public void NeverwinterPasswordOpensThePassageToTipecIsle()
+        {
+            var map = Loaded<Map_103_NeverWinter>();
+            var server = At(4, 0, 0, "0", "SQUID", "1");
+            map.Run(server, MclFunc.post_move);
+            Assert.Equal("SQUID", server.ServerFlags["TipecIslePassword"]);
+
+            server[MemLoc.pos_x] = 1;
+            server[MemLoc.pos_y] = 11;
+            server[MemLoc.time_hours] = 22;
+            server.Answers.Enqueue("PARROT");
+            map.Run(server, MclFunc.post_move);
+            Assert.Null(server.NewArea);
+            Assert.Contains(server.Text, t => t.Contains("STRANGERS SHOULD STAY AWAY"));
+
+            server.Character.Platinum = 1500;
+            server.Items.Add(GenRecType.Create(ItemPtr.PackA, 1, ItemWordId.Ticket, 0, 0, IdentifiedWord.All, 0, 0, ItemAttribute.Tradeable, 1, 0));
+            foreach (var a in new[] { "SQUID", "0", "0", "0", "0", "0", "0", "0" }) server.Answers.Enqueue(a);
+            map.Run(server, MclFunc.post_move);
+            Assert.Equal(500, (int)server.Character.Platinum);
+            Assert.Equal(AreaId.TipecIsle, server.NewArea);
+        }
+
+        [Fact]
+        public void NeverwinterStartupPlacesThePartyByWhereItComesFrom()
+        {
+            var map = Loaded<Map_103_NeverWinter>();
+            foreach (var (from, rank, x, y, facing) in new[]
+            {
+                (AreaId.TipecIsle, (PlayerRank)0, 1, 11, 1), (AreaId.Harbor, (PlayerRank)0, 15, 7, 0),
+                (AreaId.Bastille, PlayerRank.FWG, 2, 2, 1), (AreaId.Bastille, (PlayerRank)0, 8, 7, 3),
+            })
+            {
+                var server = At(7, 7, 0, "0");
+                server[MemLoc.prev_ecl] = (int)from;
+                server.Rank = rank;
+                map.Run(server, MclFunc.startup);
+                Assert.Equal((x, y, facing), (server[MemLoc.pos_x], server[MemLoc.pos_y], server[MemLoc.facing4]));
+                Assert.Equal((x, y), (server[MemLoc.prev_x], server[MemLoc.prev_y]));
+                Assert.Equal(MclFunc.camp_time, server.ExitNext);
+            }
+        }
+    }
+}
