@@ -16,7 +16,7 @@ namespace RALDATIA
 
         private readonly XmlNode _node;
 
-        public XNode(XmlNode node)
+        private XNode(XmlNode node)
         {
             _node = node;
         }

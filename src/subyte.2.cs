@@ -33,7 +33,7 @@ namespace RALDATIA
 
         public static implicit operator byte(subyte<T> right)
         {
-            return right._value.Value;
+            return right._value;
         }
 
         public override string ToString()

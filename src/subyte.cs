@@ -6,7 +6,7 @@ namespace RALDATIA
     /// Holds a byte as an ssbyte with the same bits, so it is scrambled and checked the same way.
     /// </summary>
     [DebuggerStepThrough]
-    [DebuggerDisplay("{Value}")]
+    [DebuggerDisplay("{(byte)this}")]
     public struct subyte
     {
         ssbyte _value;
@@ -25,11 +25,9 @@ namespace RALDATIA
             return new subyte(right);
         }
 
-        public byte Value { get => this; set => this = value; }
-
         public override string ToString()
         {
-            return Value.ToString();
+            return ((byte)this).ToString();
         }
     }
 }

@@ -6,7 +6,7 @@ namespace RALDATIA
     /// Holds a ushort as an sshort with the same bits, so it is scrambled and checked the same way.
     /// </summary>
     [DebuggerStepThrough]
-    [DebuggerDisplay("{Value}")]
+    [DebuggerDisplay("{(ushort)this}")]
     public struct sushort
     {
         sshort _value;
@@ -25,11 +25,9 @@ namespace RALDATIA
             return new sushort(right);
         }
 
-        public ushort Value { get => this; set => this = value; }
-
         public override string ToString()
         {
-            return Value.ToString();
+            return ((ushort)this).ToString();
         }
     }
 }

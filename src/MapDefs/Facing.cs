@@ -9,7 +9,6 @@ namespace RALDATIA.MapDefs
         public static readonly Facing North = 0;
         public static readonly Facing East = 1;
         public static readonly Facing South = 2;
-        public static readonly Facing West = 3;
 
         private readonly int _value;
 
