@@ -134,6 +134,29 @@ namespace RALDATIA.Tests
         }
 
         [Fact]
+        public void HarborTavernAsksStaffOnlyAndOpensItsShopOnYes()
+        {
+            var map = Loaded<Map_003_Harbor>();
+            var yes = At(0, 12, 0, "0");
+            yes.Rank = PlayerRank.FWB;
+            map.Run(yes, MclFunc.post_move);
+            Assert.Equal(2, yes.Calls.Count(c => c.StartsWith("add_item_treasure id-0 namenum-")));
+            Assert.Contains("treasure 0, 0, 0, 0, 0, 0, 0, 99", yes.Calls);
+            Assert.Equal((int)ShopType.Shop, yes[MemLoc.shop_type]);
+            Assert.Equal("load_pic None", yes.Calls.Last());
+
+            var no = At(0, 12, 0, "1");
+            no.Rank = PlayerRank.FWC;
+            map.Run(no, MclFunc.post_move);
+            Assert.DoesNotContain("combat", no.Calls);
+            Assert.Contains("h_menu YES, NO", no.Calls);
+
+            var player = At(0, 12, 0);
+            map.Run(player, MclFunc.post_move);
+            Assert.DoesNotContain(player.Calls, c => c.StartsWith("h_menu"));
+        }
+
+        [Fact]
         public void CampingGivesTheRestValuesOfTheSquare()
         {
             var map = Loaded<Map_008_Tsugaria>();
