@@ -220,7 +220,6 @@ namespace RALDATIA.MapDefs
         protected void save_table(int a, byte[] b, int c) => _host.save_table(a, b, c);
         protected void destroy(ItemPtr itemPtr, ItemWordId word3, ItemWordId word2, ItemWordId word1) => _host.destroy(itemPtr, word3, word2, word1);
         protected string get_server_flag(string flag) => _host.get_server_flag(flag);
-        protected void set_server_flag(string flag, int value) => _host.set_server_flag(flag, value);
         protected void set_server_flag(string flag, string value) => _host.set_server_flag(flag, value);
         protected void step_back() => _host.step_back();
         protected bool test_mode => _host.test_mode;
