@@ -98,6 +98,7 @@ namespace RALDATIA {
 			Crystal		= s.GetBool( "@Crystal" );
 			Temporary	= s.GetBool( "@Temporary" );
 			UnLosable	= s.GetBool( "@UnLosable" );
+			PaymentDue	= s.GetBool( "@PaymentDue" );
 			Identified	= (IdentifiedWord)s.GetByte( "@Identified" );
 			Encumberance= n.GetUShort( "Encumberance" );
 			NumItems	= n.GetByte( "NumItems" );
@@ -126,6 +127,7 @@ namespace RALDATIA {
 			wr.Attribute( "Crystal", Crystal, false );
 			wr.Attribute( "Temporary", Temporary, false );
 			wr.Attribute( "UnLosable", UnLosable, false );
+			wr.Attribute( "PaymentDue", PaymentDue, false );
 			wr.Attribute( "Identified", Identified, 0 );
 			wr.End();
 			wr.Element( "Encumberance", Encumberance );

@@ -123,8 +123,8 @@ namespace RALDATIA
                 work.Byte0H = (byte)(~use.Byte0L ^ delta);
                 work.Byte1L = (byte)(use.Byte0H ^ ~delta);
 
-                // The setter keeps only the low 4 bits of Byte0 + Byte1L. It must run after Byte0H
-                // and Byte1L are set, because both feed the sum.
+                // The setter keeps only the low 4 bits of Byte0L + Byte0H + Byte1L. It must run after
+                // Byte0H and Byte1L are set, because both feed the sum.
                 work.Byte1H = CRC(work);
             }
             // Salting happens after the check is computed, and decoding removes the salt before
@@ -136,7 +136,7 @@ namespace RALDATIA
 
         private static byte CRC(SplitShort work)
         {
-            return (byte)(work.Byte0 + work.Byte1L);
+            return (byte)(work.Byte0L + work.Byte0H + work.Byte1L);
         }
 
 

@@ -159,7 +159,7 @@ namespace RALDATIA.Tests
             Assert.Equal(new[] { ItemWordId.Dagger, ItemWordId.NO_WORD, ItemWordId.Mail }, new[] { back.NameNum[0], back.NameNum[1], back.NameNum[2] });
             Assert.Equal((sbyte)-3, back.Plus);
             Assert.Equal((sbyte)2, back.PlusSave);
-            Assert.Equal(ItemAttribute.Exclusive, back.Attributes);
+            Assert.Equal(ItemAttribute.PaymentDue | ItemAttribute.Exclusive, back.Attributes);
             Assert.Equal(IdentifiedWord.MiddleLast, back.Identified);
             Assert.Equal((byte)4, back.NumItems);
             Assert.Equal(new byte[] { 9, 8, 7 }, new[] { back.Special[0], back.Special[1], back.Special[2] });

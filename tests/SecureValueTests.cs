@@ -111,6 +111,7 @@ namespace RALDATIA.Tests
             Assert.Equal(ViolationType.CRC_Int, Violation(() => (int)Tamper((sint)5000, "Int", 0x100)));
             Assert.Equal(ViolationType.CRC_Short, Violation(() => (short)Tamper((sshort)5000, "Int", 0x1)));
             Assert.Equal(ViolationType.CRC_SByte, Violation(() => (sbyte)Tamper((ssbyte)50, "Short", 0x100)));
+            Assert.Equal(ViolationType.CRC_SByte, Violation(() => (sbyte)Tamper((ssbyte)50, "Short", 0x10)));
             Assert.Equal(ViolationType.CRC_Bool, Violation(() => (bool)Tamper((sbool)true, "Byte", 0x10)));
             Assert.Equal(ViolationType.CRC_SByte, Violation(() => (byte)Tamper((subyte)200, "_value", 0)));
         }
