@@ -281,10 +281,10 @@ protected override void Process(MclFunc func){if(func==MclFunc.pre_move){mcl_990
 protected void mcl_24(){compare(search,(byte)1);if (cmp.ne) {return;}varlist889=2;mcl_38();}
 /// <summary>
 /// Counts the index down and calls itself again until it matches the party's square. At zero it
-/// stops without a message. A match still needs random(10) to be no greater than the
+/// stops without a message. A match still needs random(100) to be no greater than the
 /// find/remove-traps ability plus 10. A higher ability only makes the check easier to pass.
 /// </summary>
-protected void mcl_38(){compare(varlist889,(byte)0);if (cmp.eq) {return;}varlist889-=1;varlist890=get_table(mcl_20,varlist889);compare(varlist890,pos_x);if (cmp.ne) {mcl_38();return;}varlist890=get_table(mcl_22,varlist889);compare(varlist890,pos_y);if (cmp.ne) {mcl_38();return;}varlist890=thief_ability_find_remove_traps+10;compare(random(10),varlist890);if (cmp.gt) {return;}print_reset("IS THAT A HIDDEN PASSAGE?");mcl_1904();}
+protected void mcl_38(){compare(varlist889,(byte)0);if (cmp.eq) {return;}varlist889-=1;varlist890=get_table(mcl_20,varlist889);compare(varlist890,pos_x);if (cmp.ne) {mcl_38();return;}varlist890=get_table(mcl_22,varlist889);compare(varlist890,pos_y);if (cmp.ne) {mcl_38();return;}varlist890=thief_ability_find_remove_traps+10;compare(random(100),varlist890);if (cmp.gt) {return;}print_reset("IS THAT A HIDDEN PASSAGE?");mcl_1904();}
 /// <summary>
 /// Startup. The low 7 bits of special are the zone code of the current square (bit 7 is a separate
 /// flag, see mcl_1019). Both the current and previous zone start as that code, so the inn's "just
@@ -468,15 +468,15 @@ protected void mcl_2655(){print_reset("A SIGN BY THE ROAD SAYS:");print_return()
 protected void mcl_2730(){print_reset("A SIGN HANGING ABOVE THE STREET");print_return();print("PROCLAIMS:");print_return();print("       'CROOKED REED PUBLIC MARKET'");exit();}
 /// <summary>
 /// The market speaker talks only when facing direction 2. Right after coming up from below
-/// (host4000 set), the current hour is stored in host3000, which silences the speech until the hour
+/// (host4000 set), the current hour is stored in host3002, which silences the speech until the hour
 /// changes.
 /// </summary>
-protected void mcl_2799(){compare(facing4,(byte)2);if (cmp.ne) {exit();}compare(host4000,(byte)1);if (cmp.ne) {mcl_2826();return;}host3000=time_hours;exit();}
+protected void mcl_2799(){compare(facing4,(byte)2);if (cmp.ne) {exit();}compare(host4000,(byte)1);if (cmp.ne) {mcl_2826();return;}host3002=time_hours;exit();}
 /// <summary>
-/// Speaks at most once per value of host3000. Backing off afterwards stops the speech repeating on
+/// Speaks at most once per value of host3002. Backing off afterwards stops the speech repeating on
 /// the same square.
 /// </summary>
-protected void mcl_2826(){compare(time_hours,host3000);if (cmp.eq) {exit();}head_num=50;load_pic(PictureId.body52);head_num=255;print_reset("'WITH ALL THE TROUBLES LATELY, WE ONLY");print("HOLD THE MARKET ONCE A WEEK NOW, AND");print_return();print("EVERYONE COMES HEAVILY ARMED.  PEOPLE");print_return();print("EVEN GROUPS, HAVE VANISHED FROM THE");print_return();print("ROADS TO BOTH THE NORTH AND WEST!'");mcl_1904();mcl_2013();}
+protected void mcl_2826(){compare(time_hours,host3002);if (cmp.eq) {exit();}head_num=50;load_pic(PictureId.body52);head_num=255;print_reset("'WITH ALL THE TROUBLES LATELY, WE ONLY");print("HOLD THE MARKET ONCE A WEEK NOW, AND");print_return();print("EVERYONE COMES HEAVILY ARMED.  PEOPLE");print_return();print("EVEN GROUPS, HAVE VANISHED FROM THE");print_return();print("ROADS TO BOTH THE NORTH AND WEST!'");mcl_1904();mcl_2013();}
 protected void mcl_3013(){print_reset("A SIGN ABOVE THE DOOR HERE SAYS:");print_return();print("      'THE PEACOCK FEATHER INN'");exit();}
 /// <summary>
 /// The innkeeper greets only on entry from another zone. It stays quiet when the previous zone

@@ -62,6 +62,11 @@ namespace RALDATIA.Tests
             map.Run(south, MclFunc.pre_move);
             Assert.Equal(AreaId.Cragspire, south.NewArea);
 
+            var harbor = At(0, 11, 3);
+            harbor[MemLoc.off_map] = 1;
+            Loaded<Map_003_Harbor>().Run(harbor, MclFunc.pre_move);
+            Assert.Equal(AreaId.Bastille, harbor.NewArea);
+
             var gideon = At(5, 15, 2);
             gideon[MemLoc.off_map] = 1;
             Loaded<Map_012_Gideon>().Run(gideon, MclFunc.pre_move);
@@ -201,6 +206,42 @@ namespace RALDATIA.Tests
             map.Run(first, MclFunc.post_move);
             Assert.DoesNotContain("combat", first.Calls);
             Assert.Equal("exit none", first.Calls.Last());
+
+            var troll = At(14, 11, 1);
+            troll[MemLoc.winner] = 1;
+            map.Run(troll, MclFunc.post_move);
+            Assert.Contains("combat", troll.Calls);
+            troll.Calls.Clear();
+            troll[MemLoc.party258] = 99;
+            map.Run(troll, MclFunc.post_move);
+            Assert.DoesNotContain("combat", troll.Calls);
+        }
+
+        [Fact]
+        public void GideonFlaskExplodesOnlyOnce()
+        {
+            var server = At(11, 0, 3, "0");
+            var map = Loaded<Map_012_Gideon>();
+            map.Run(server, MclFunc.post_move);
+            Assert.Contains("damage 160, 1, 1, 150, 128", server.Calls);
+            server.Calls.Clear();
+            server[MemLoc.pos_x] = 11;
+            server[MemLoc.pos_y] = 0;
+            server[MemLoc.facing4] = 3;
+            map.Run(server, MclFunc.post_move);
+            Assert.DoesNotContain(server.Calls, c => c.StartsWith("damage"));
+        }
+
+        [Fact]
+        public void NeverwinterLordStillTakesTheSceptreWhenTheDaggerTradeIsDeclined()
+        {
+            var server = At(0, 7, 3, "1", "0", "0", "0");
+            server.Items.Add(GenRecType.Create(ItemPtr.Dagger_8, 1, ItemWordId.Dagger, ItemWordId.OfStriking, 0, IdentifiedWord.All, 0, 0, ItemAttribute.Tradeable, 1, 0));
+            server.Items.Add(GenRecType.Create(ItemPtr.PackA, 1, ItemWordId.SacredSceptre, 0, 0, IdentifiedWord.All, 0, 0, ItemAttribute.Tradeable, 1, 0));
+            Loaded<Map_103_NeverWinter>().Run(server, MclFunc.post_move);
+            Assert.Contains("destroy NoHands, SacredSceptre, NO_WORD, NO_WORD", server.Calls);
+            Assert.DoesNotContain("destroy Dagger, Dagger, OfStriking, NO_WORD", server.Calls);
+            Assert.Contains("step_back", server.Calls);
         }
 
         [Fact]
@@ -213,6 +254,7 @@ namespace RALDATIA.Tests
 
             server[MemLoc.pos_x] = 1;
             server[MemLoc.pos_y] = 11;
+            server[MemLoc.facing4] = 3;
             server[MemLoc.time_hours] = 22;
             server.Answers.Enqueue("PARROT");
             map.Run(server, MclFunc.post_move);
@@ -222,6 +264,7 @@ namespace RALDATIA.Tests
             server.Character.Platinum = 1500;
             server.Items.Add(GenRecType.Create(ItemPtr.PackA, 1, ItemWordId.Ticket, 0, 0, IdentifiedWord.All, 0, 0, ItemAttribute.Tradeable, 1, 0));
             foreach (var a in new[] { "SQUID", "0", "0", "0", "0", "0", "0", "0" }) server.Answers.Enqueue(a);
+            server[MemLoc.party258] = 99;
             map.Run(server, MclFunc.post_move);
             Assert.Equal(500, (int)server.Character.Platinum);
             Assert.Equal(AreaId.TipecIsle, server.NewArea);

@@ -2056,7 +2056,7 @@ public class Map_003_Harbor : BaseMap
                 new_mcl(AreaId.Sydora);
             if (pos_y == 15)
                 new_mcl(AreaId.CangelosiCrypt);
-            if (pos_y == 7)
+            if (pos_x == 0)
                 new_mcl(AreaId.Bastille);
             return;
         }

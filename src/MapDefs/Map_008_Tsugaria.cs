@@ -1400,9 +1400,9 @@ namespace RALDATIA.MapDefs
 				return;
 			}
 			varlist890 = thief_ability_find_remove_traps+10;
-			// A roll of random(10) above the thief skill plus 10 finds nothing. A higher skill
+			// A roll of random(100) above the thief skill plus 10 finds nothing. A higher skill
 			// widens the success range.
-			compare((IComparable)random(10), (IComparable)varlist890);
+			compare((IComparable)random(100), (IComparable)varlist890);
 			if(cmp.gt)
 			{
 				return;
@@ -2358,7 +2358,7 @@ namespace RALDATIA.MapDefs
 			}
 			// The amount deducted is varlist890 platinum from the character in slot 0, and it is
 			// set just before the call.
-			varlist890 = 3;
+			varlist890 = 15;
 			mcl_2267();
 			if(cmp.ne)
 			{

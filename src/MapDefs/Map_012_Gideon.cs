@@ -1375,7 +1375,7 @@ namespace RALDATIA.MapDefs
                 return;
             }
             varlist890 = thief_ability_find_remove_traps + 10;
-            compare(random(10), varlist890);
+            compare(random(100), varlist890);
             if (cmp.gt)
             {
                 return;
@@ -1897,7 +1897,7 @@ namespace RALDATIA.MapDefs
                 mcl_2188();
                 return;
             }
-            varlist889 = party258 - 114;
+            varlist889 = party258 - 115;
             save_table(1, host1000, varlist889);
             compare(party258, 119);
             if (cmp.gt)
@@ -2576,7 +2576,7 @@ namespace RALDATIA.MapDefs
                 mcl_2909();
                 return;
             }
-            compare(party258, 51);
+            compare(party258, 49);
             if (cmp.lt)
             {
                 mcl_2909();

@@ -2627,9 +2627,9 @@ namespace RALDATIA.MapDefs
 
 		protected void AttemptShipPassage()
 		{
-			if (party258 != party257 && this.facing4 == 3)
+			if (party258 == party257 || this.facing4 != 3)
 			{
-				compare((IComparable)party258, (IComparable)party257);
+				return;
 			}
 			if (time_hours >= 5 && time_hours < 20)
 			{
@@ -2797,6 +2797,7 @@ namespace RALDATIA.MapDefs
 			find_item(ItemPtr.PackA, ItemWordId.Cube, ItemWordId.Crystal, ItemWordId.NO_WORD);
 			if (cmp.eq)
 			{
+				done = true;
 				print_reset(@"OUR TROUBLES ARE GREATER THAN EVEN I HAD FEARED. GREAT SLAVE CARAVANS TO THE EAST, COMMANDED BY A BEHOLDER, CAN MEAN ONLY ONE THING:  THE ZHENTARIM ARE ONCE AGAIN AT WORK IN OUR LANDS.");
 				AskForEnter();
 				print_reset(@"THIS IS AN IMPORTANT CLUE, AND FOR IT YOU SHALL HAVE AN EQUALLY IMPORTANT REWARD.");
@@ -2809,6 +2810,7 @@ namespace RALDATIA.MapDefs
 			find_item(ItemPtr.PackA, ItemWordId.Incandescent, ItemWordId.Jewel, ItemWordId.NO_WORD);
 			if (cmp.eq)
 			{
+				done = true;
 				print_reset(@"'THIS IS THE WAY OF THE ZHENTARIM. THEY ARE NEVER CONTENT WITH A SIMPLE PLAN--IT MUST BE A COMPLEX PLOT. THEY ARE NEVER CONTENT TO DO THINGS FOR THEMSELVES--THEY MUST ALWAYS FIND");
 				AskForEnter();
 				print_reset(@"OTHERS WHOSE GREED WILL LEAD THEM TO TAKE ALL OF THE RISKS FOR NONE OF THE REWARDS. AND THEY ARE NEVER CONTENT WITH WHAT THEY HAVE--NO MATTER HOW RICH THEY GROW, THEY ALWAYS WANT MORE.");
@@ -2827,14 +2829,13 @@ namespace RALDATIA.MapDefs
 			{
 				print_reset(@"'WOULD YOU LIKE 5 GEMS FOR YOUR DAGGER OF STRIKING?'");
 				AskYesNo();
-				if (cmp.eq)
+				if (cmp.ne)
 				{
-					return;
+					destroy(ItemPtr.Dagger, ItemWordId.Dagger, ItemWordId.OfStriking, ItemWordId.NO_WORD);
+					clear_monsters();
+					treasure(0, 0, 0, 0, 0, 5, 0, 255);
+					combat();
 				}
-				destroy(ItemPtr.Dagger, ItemWordId.Dagger, ItemWordId.OfStriking, ItemWordId.NO_WORD);
-				clear_monsters();
-				treasure(0, 0, 0, 0, 0, 5, 0, 255);
-				combat();
 			}
 			find_item(ItemPtr.PackA, ItemWordId.SacredSceptre, ItemWordId.NO_WORD, ItemWordId.NO_WORD);
 			if (cmp.eq)
