@@ -1,9 +1,0 @@
-namespace RALDATIA
-{
-    /// <summary>
-    /// Untyped form of IGenericSaveCtl&lt;T&gt;.
-    /// </summary>
-    public interface IGenericSaveCtl
-    {
-    }
-}
