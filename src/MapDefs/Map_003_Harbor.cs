@@ -2743,8 +2743,8 @@ public class Map_003_Harbor : BaseMap
             if (AskForYesNo())
             {
                 clear_monsters();
-                add_item_treasure((ItemPtr)83, 10, (ItemWordId)258, 0, 0, 0, 0, 0, (ItemAttribute)1, 0, 1, 1, 0, 0);
-                add_item_treasure((ItemPtr)83, 10, (ItemWordId)259, 0, 0, 0, 0, 0, (ItemAttribute)1, 0, 1, 1, 0, 0);
+                add_item_treasure(ItemPtr.Beverage, 10, ItemWordId.Ale, 0, 0, 0, 0, 0, ItemAttribute.Tradeable, 0, 1, 1, 0, 0);
+                add_item_treasure(ItemPtr.Beverage, 10, ItemWordId.Mead, 0, 0, 0, 0, 0, ItemAttribute.Tradeable, 0, 1, 1, 0, 0);
                 ShowShop(99);
             }
             load_pic(PictureId.None);

@@ -3515,7 +3515,7 @@ namespace RALDATIA.MapDefs
 
         protected void mcl_10436()
         {
-            find_item((ItemPtr)70, (ItemWordId)129, (ItemWordId)0, (ItemWordId)0);
+            find_item(ItemPtr.NoHands, ItemWordId.Rope, ItemWordId.NO_WORD, ItemWordId.NO_WORD);
             if (cmp.eq)
             {
                 exit();
@@ -3545,7 +3545,7 @@ namespace RALDATIA.MapDefs
                 return;
             }
             print_reset("TO THE EAST, YOU CAN SEE AN OPENING IN THE GROUND.  THERE IS A STOUT TREE HERE WITH PIECES OF FRAYED ROPE NEARBY.");
-            find_item((ItemPtr)70, (ItemWordId)129, (ItemWordId)0, (ItemWordId)0);
+            find_item(ItemPtr.NoHands, ItemWordId.Rope, ItemWordId.NO_WORD, ItemWordId.NO_WORD);
             if (cmp.ne)
             {
                 exit();
@@ -3634,7 +3634,7 @@ namespace RALDATIA.MapDefs
                 exit();
             }
             clear_monsters();
-            load_monster((NpcId)27, 7);
+            load_monster(NpcId.GIANT_SPIDER, 7);
             mcl_1074();
         }
 
@@ -3646,7 +3646,7 @@ namespace RALDATIA.MapDefs
                 exit();
             }
             clear_monsters();
-            load_monster((NpcId)36, 6);
+            load_monster(NpcId.MANTICORE, 6);
             mcl_1074();
         }
 
@@ -3658,7 +3658,7 @@ namespace RALDATIA.MapDefs
                 exit();
             }
             clear_monsters();
-            load_monster((NpcId)40, 10);
+            load_monster(NpcId.SNAKE, 10);
             mcl_1074();
         }
 
@@ -3670,8 +3670,8 @@ namespace RALDATIA.MapDefs
                 exit();
             }
             clear_monsters();
-            load_monster((NpcId)28, 1);
-            load_monster((NpcId)85, 1);
+            load_monster(NpcId.UNDEAD_DRAGON, 1);
+            load_monster(NpcId.IRON_GUARDIAN, 1);
             mcl_1074();
         }
 
@@ -3684,10 +3684,10 @@ namespace RALDATIA.MapDefs
         {
             load_pic(PictureId.NowLoading);
             clear_monsters();
-            load_monster((NpcId)51, 2);
-            load_monster((NpcId)26, 1);
-            load_monster((NpcId)102, 3);
-            load_monster((NpcId)88, 3);
+            load_monster(NpcId.HILL_GIANT, 2);
+            load_monster(NpcId.OGRE, 1);
+            load_monster(NpcId.OGRE_SHAMAN, 3);
+            load_monster(NpcId.OGRE_MAGE, 3);
             treasure(0, 0, 0, 0, 0, 0, 0, 0);
             combat();
             party256 = 0;
@@ -3717,9 +3717,9 @@ namespace RALDATIA.MapDefs
         protected void mcl_12048()
         {
             clear_monsters();
-            load_monster((NpcId)33, 6);
-            load_monster((NpcId)71, 3);
-            load_monster((NpcId)70, 3);
+            load_monster(NpcId.BASILISK, 6);
+            load_monster(NpcId.ICE_GIANT_SHAMAN, 3);
+            load_monster(NpcId.ICE_GIANT, 3);
             treasure(0, 0, 0, 0, 0, 0, 0, 0);
             combat();
             party256 = 0;
@@ -3751,8 +3751,8 @@ namespace RALDATIA.MapDefs
             load_pic(PictureId.NowLoading);
             party259 = 3;
             clear_monsters();
-            load_monster((NpcId)41, 4);
-            load_monster((NpcId)87, 3);
+            load_monster(NpcId.TROLL, 4);
+            load_monster(NpcId.MARGOYLE, 3);
             mcl_1074();
         }
 
@@ -3761,8 +3761,8 @@ namespace RALDATIA.MapDefs
             load_pic(PictureId.NowLoading);
             party259 = 3;
             clear_monsters();
-            load_monster((NpcId)41, 4);
-            load_monster((NpcId)86, 3);
+            load_monster(NpcId.TROLL, 4);
+            load_monster(NpcId.MAMMOTH, 3);
             mcl_1074();
         }
 
@@ -3771,8 +3771,8 @@ namespace RALDATIA.MapDefs
             load_pic(PictureId.NowLoading);
             party259 = 3;
             clear_monsters();
-            load_monster((NpcId)41, 5);
-            load_monster((NpcId)67, 1);
+            load_monster(NpcId.TROLL, 5);
+            load_monster(NpcId.BANSHEE, 1);
             mcl_1074();
         }
 
@@ -3781,8 +3781,8 @@ namespace RALDATIA.MapDefs
             load_pic(PictureId.NowLoading);
             party259 = 3;
             clear_monsters();
-            load_monster((NpcId)41, 4);
-            load_monster((NpcId)72, 3);
+            load_monster(NpcId.TROLL, 4);
+            load_monster(NpcId.COCKATRICE, 3);
             mcl_1074();
         }
 
@@ -3790,9 +3790,9 @@ namespace RALDATIA.MapDefs
         {
             load_pic(PictureId.NowLoading);
             clear_monsters();
-            load_monster((NpcId)34, 4);
-            load_monster((NpcId)13, 4);
-            load_monster((NpcId)74, 5);
+            load_monster(NpcId.DISPLACER_BEAST, 4);
+            load_monster(NpcId.STIRGE, 4);
+            load_monster(NpcId.CYCLOPS, 5);
             treasure(0, 0, 0, 0, 0, 0, 0, 0);
             combat();
             party256 = 0;
