@@ -1576,7 +1576,7 @@ public class Map_003_Harbor : BaseMap
     // 3:2:255 (33,25,15)
     protected void mcl_20()
     {
-        party258 = (byte)(127 & special);
+        party258 = 127 & special;
         party257 = party258;
         const_outdoor_combat_wall = 3;
         const_indoor_combat_wall = 2;
@@ -1643,7 +1643,7 @@ public class Map_003_Harbor : BaseMap
         if (Wall.Description.Length > 0) print_reset(Wall.Description);
         print_reset(Cell.Description);
         party257 = party258;
-        party258 = (byte)(127 & special);
+        party258 = 127 & special;
         compare(other_combat, CombatWord.None);
         if (cmp.eq) { mcl_301(); return; }
         compare(how_combat, CombatStartMethod.MovedOn);
@@ -1802,7 +1802,7 @@ public class Map_003_Harbor : BaseMap
 
     protected void mcl_695()
     {
-        varlist890 = (byte)(1 & time_hours);
+        varlist890 = 1 & time_hours;
         compare(varlist890, 1);
         if (cmp.eq) { mcl_795(); return; }
         mcl_822();
@@ -1811,7 +1811,7 @@ public class Map_003_Harbor : BaseMap
 
     protected void mcl_719()
     {
-        varlist890 = (byte)(1 & time_hours);
+        varlist890 = 1 & time_hours;
         compare(varlist890, 1);
         if (cmp.ne) { mcl_795(); return; }
         mcl_822();
@@ -2068,7 +2068,7 @@ public class Map_003_Harbor : BaseMap
     protected void camp_time()
     {
         train = 0;
-        party258 = (byte)(special & 127);
+        party258 = special & 127;
         compare(party258, 90);
         if (cmp.gt) { mcl_1447(); return; }
         compare(party258, 1);
@@ -2106,7 +2106,7 @@ public class Map_003_Harbor : BaseMap
         print_reset("");
         compare(train, 124);
         if (cmp.eq) exit();
-        party258 = (byte)(special & 127);
+        party258 = special & 127;
         compare(party258, 0);
         if (cmp.eq) { mcl_1625(); return; }
         print("TRY CAMPING SOMEWHERE ELSE INSIDE.");
@@ -2298,9 +2298,9 @@ public class Map_003_Harbor : BaseMap
     {
         load_pic(PictureId.NowLoading); // now loading...
         program(ProgramFunc.StopFollowingIfHere);
-        facing4 = (Facing)((int)facing4 + 2);
+        facing4 = (Facing)(facing4 + 2);
         program(ProgramFunc.MoveForward);
-        facing4 = (Facing)((int)facing4 + 2);
+        facing4 = (Facing)(facing4 + 2);
         program(ProgramFunc.MoveToPriorSpot);
         program(ProgramFunc.UpdatePositionAndView);
         postmove();

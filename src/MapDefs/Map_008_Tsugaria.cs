@@ -1,9 +1,3 @@
-#pragma warning disable CS0219
-
-using System;
-using RALDATIA;
-using RALDATIA.MapDefs;
-
 namespace RALDATIA.MapDefs
 {
 	[Map]
@@ -1366,7 +1360,7 @@ namespace RALDATIA.MapDefs
 		{
 			// The secret check runs only while the party is searching. Three candidate spots are
 			// scanned, from index 2 down to 0.
-			compare((IComparable)search, (IComparable)1);
+			compare(search, 1);
 			if(cmp.ne)
 			{
 				return;
@@ -1377,7 +1371,7 @@ namespace RALDATIA.MapDefs
 		protected void mcl_40()
 		{
 			// The recursion ends when the counter reaches 0, so at most three spots are tested.
-			compare((IComparable)varlist889, (IComparable)0);
+			compare(varlist889, 0);
 			if(cmp.eq)
 			{
 				return;
@@ -1386,14 +1380,14 @@ namespace RALDATIA.MapDefs
 			// A spot matches when both the x in mcl_20 and the y in mcl_23 at the same index equal
 			// the position. For example, index 1 is (15,15).
 			varlist890 = get_table(mcl_20, varlist889);
-			compare((IComparable)varlist890, (IComparable)pos_x);
+			compare(varlist890, pos_x);
 			if(cmp.ne)
 			{
 				mcl_40();
 				return;
 			}
 			varlist890 = get_table(mcl_23, varlist889);
-			compare((IComparable)varlist890, (IComparable)pos_y);
+			compare(varlist890, pos_y);
 			if(cmp.ne)
 			{
 				mcl_40();
@@ -1402,7 +1396,7 @@ namespace RALDATIA.MapDefs
 			varlist890 = thief_ability_find_remove_traps+10;
 			// A roll of random(100) above the thief skill plus 10 finds nothing. A higher skill
 			// widens the success range.
-			compare((IComparable)random(100), (IComparable)varlist890);
+			compare(random(100), varlist890);
 			if(cmp.gt)
 			{
 				return;
@@ -1433,7 +1427,7 @@ namespace RALDATIA.MapDefs
 			morale = 99;
 			// Re-entering from this same area keeps the current position. Arriving from elsewhere
 			// places the party at the entrance.
-			compare((IComparable)prev_ecl, (IComparable)AreaId.Tsugaria);
+			compare(prev_ecl, AreaId.Tsugaria);
 			if(cmp.eq)
 			{
 				mcl_295();
@@ -1447,7 +1441,7 @@ namespace RALDATIA.MapDefs
 			pos_x = 4;
 			// host3000 holds the last day the party arrived. Doors and monsters are reset at most
 			// once per game day.
-			compare((IComparable)time_days, (IComparable)host3000);
+			compare(time_days, host3000);
 			if(cmp.eq)
 			{
 				mcl_281();
@@ -1482,7 +1476,7 @@ namespace RALDATIA.MapDefs
 			party258 = 127 & special;
 			// party257 keeps the previous tile code, and party258 takes the new one, masked to 7
 			// bits. mcl_2048 compares the two to react only on arrival.
-			compare((IComparable)other_combat, (IComparable)CombatWord.None);
+			compare(other_combat, CombatWord.None);
 			if(cmp.eq)
 			{
 				mcl_388();
@@ -1490,7 +1484,7 @@ namespace RALDATIA.MapDefs
 			}
 			// Only battles that were walked onto ask for confirmation. Any other start method goes
 			// straight to the fixed-battle handling.
-			compare((IComparable)how_combat, (IComparable)CombatStartMethod.MovedOn);
+			compare(how_combat, CombatStartMethod.MovedOn);
 			if(cmp.ne)
 			{
 				mcl_448();
@@ -1520,7 +1514,7 @@ namespace RALDATIA.MapDefs
 			// varlist890.
 			mcl_26();
 			// Codes 0 to 12 are tile events. Any higher code goes to fixed-battle handling.
-			compare((IComparable)party258, (IComparable)12);
+			compare(party258, 12);
 			if(cmp.gt)
 			{
 				mcl_448();
@@ -1580,7 +1574,7 @@ namespace RALDATIA.MapDefs
 		{
 			// Tile codes below 105 are raised to 105, which is index 0. This keeps the subtraction
 			// in mcl_465 from going negative.
-			compare((IComparable)party258, (IComparable)105);
+			compare(party258, 105);
 			if(cmp.gt)
 			{
 				mcl_465();
@@ -1592,7 +1586,7 @@ namespace RALDATIA.MapDefs
 		protected void mcl_465()
 		{
 			varlist889 = party258-105;
-			compare((IComparable)other_combat, (IComparable)CombatWord.None);
+			compare(other_combat, CombatWord.None);
 			// When a combat word is already pending, the time-of-day schedule and the win flags
 			// are bypassed, and the battle for the current index starts directly.
 			if(cmp.ne)
@@ -1777,7 +1771,7 @@ namespace RALDATIA.MapDefs
 			default:
 				// Indexes beyond 22 start no battle. Depending on the hour, they only clear or
 				// test their flag entry, and then control returns.
-				compare((IComparable)time_hours, (IComparable)12);
+				compare(time_hours, 12);
 				if(cmp.lt)
 				{
 					mcl_814();
@@ -1794,7 +1788,7 @@ namespace RALDATIA.MapDefs
 			// win at hour 9 stays blocked at 11, is cleared at 10 or 12, and can be fought again
 			// at 13.
 			varlist890 = 1 & time_hours;
-			compare((IComparable)varlist890, (IComparable)1);
+			compare(varlist890, 1);
 			if(cmp.eq)
 			{
 				mcl_787();
@@ -1807,7 +1801,7 @@ namespace RALDATIA.MapDefs
 			// This is the opposite parity from mcl_687. Even hours check the win flag, and odd
 			// hours clear it and skip the fight.
 			varlist890 = 1 & time_hours;
-			compare((IComparable)varlist890, (IComparable)1);
+			compare(varlist890, 1);
 			if(cmp.ne)
 			{
 				mcl_787();
@@ -1820,13 +1814,13 @@ namespace RALDATIA.MapDefs
 			// The battle is active from 18 through 23 and from 0 through 5. From 6 through 17 its
 			// win flag is cleared and the fight is skipped. For example, hour 18 can fight, and
 			// hour 6 resets.
-			compare((IComparable)time_hours, (IComparable)18);
+			compare(time_hours, 18);
 			if(cmp.ge)
 			{
 				mcl_787();
 				return;
 			}
-			compare((IComparable)time_hours, (IComparable)6);
+			compare(time_hours, 6);
 			if(cmp.lt)
 			{
 				mcl_787();
@@ -1839,7 +1833,7 @@ namespace RALDATIA.MapDefs
 			// host1000 holds one flag per battle index. A value of 1 means the battle was won, and
 			// mcl_829 and mcl_4988 write it. An equal result blocks the fight.
 			varlist890 = get_table(host1000, varlist889);
-			compare((IComparable)varlist890, (IComparable)1);
+			compare(varlist890, 1);
 			if(cmp.eq)
 			{
 				mcl_823();
@@ -1850,7 +1844,7 @@ namespace RALDATIA.MapDefs
 		protected void mcl_808()
 		{
 			// Forces a not-equal result, so the caller starts the battle.
-			compare((IComparable)0, (IComparable)1);
+			compare(0, 1);
 		}
 		protected void mcl_814()
 		{
@@ -1862,7 +1856,7 @@ namespace RALDATIA.MapDefs
 		protected void mcl_823()
 		{
 			// Forces an equal result, so the caller exits without a fight.
-			compare((IComparable)0, (IComparable)0);
+			compare(0, 0);
 		}
 		protected void mcl_829()
 		{
@@ -1873,13 +1867,13 @@ namespace RALDATIA.MapDefs
 			party256 = 0;
 			// A winner value of 128 restarts the party at the town entrance through mcl_244. A
 			// value of 129 only steps back to the prior spot. Any other value records the win.
-			compare((IComparable)winner, (IComparable)128);
+			compare(winner, 128);
 			if(cmp.eq)
 			{
 				mcl_244();
 				return;
 			}
-			compare((IComparable)winner, (IComparable)129);
+			compare(winner, 129);
 			if(cmp.eq)
 			{
 				mcl_1430();
@@ -1906,7 +1900,7 @@ namespace RALDATIA.MapDefs
 		{
 			// Stepping off the map leaves for Gulfweed. Otherwise only the sky colour is
 			// refreshed.
-			compare((IComparable)off_map, (IComparable)0);
+			compare(off_map, 0);
 			if(cmp.ne)
 			{
 				mcl_933();
@@ -1930,13 +1924,13 @@ namespace RALDATIA.MapDefs
 			train = 0;
 			party258 = special & 127;
 			// Tile code 3 (the inn) and any code above 90 allow no resting at all.
-			compare((IComparable)party258, (IComparable)3);
+			compare(party258, 3);
 			if(cmp.eq)
 			{
 				mcl_1021();
 				return;
 			}
-			compare((IComparable)party258, (IComparable)90);
+			compare(party258, 90);
 			if(cmp.gt)
 			{
 				mcl_1021();
@@ -1944,13 +1938,13 @@ namespace RALDATIA.MapDefs
 			}
 			// Tiles with the high special bit clear, or with a non-zero code, get rest_check 1 and
 			// rest_prob 100. Only a special value of exactly 128 reaches the 144/2 setting below.
-			compare((IComparable)special, (IComparable)128);
+			compare(special, 128);
 			if(cmp.lt)
 			{
 				mcl_1008();
 				return;
 			}
-			compare((IComparable)party258, (IComparable)0);
+			compare(party258, 0);
 			if(cmp.ne)
 			{
 				mcl_1008();
@@ -1980,14 +1974,14 @@ namespace RALDATIA.MapDefs
 		protected void mcl_1034()
 		{
 			print_reset("");
-			compare((IComparable)train, (IComparable)124);
+			compare(train, 124);
 			if(cmp.eq)
 			{
 				exit();
 			}
 			party258 = special & 127;
 			// Only code-0 tiles produce a camp fight. Every other tile only shows the message.
-			compare((IComparable)party258, (IComparable)0);
+			compare(party258, 0);
 			if(cmp.eq)
 			{
 				mcl_1271();
@@ -2002,13 +1996,13 @@ namespace RALDATIA.MapDefs
 			// Picks the level index for the generic encounter tables. x at most 4 with y at least
 			// 12 gives 2. Otherwise, x at most 3 or y at most 10 gives 1. Everything else gives 0.
 			// For example, (4,15) gives 2, (3,11) gives 1, and (6,11) gives 0.
-			compare((IComparable)pos_x, (IComparable)4);
+			compare(pos_x, 4);
 			if(cmp.gt)
 			{
 				mcl_1128();
 				return;
 			}
-			compare((IComparable)pos_y, (IComparable)12);
+			compare(pos_y, 12);
 			if(cmp.lt)
 			{
 				mcl_1128();
@@ -2018,13 +2012,13 @@ namespace RALDATIA.MapDefs
 		}
 		protected void mcl_1128()
 		{
-			compare((IComparable)pos_x, (IComparable)3);
+			compare(pos_x, 3);
 			if(cmp.le)
 			{
 				mcl_1157();
 				return;
 			}
-			compare((IComparable)pos_y, (IComparable)10);
+			compare(pos_y, 10);
 			if(cmp.le)
 			{
 				mcl_1157();
@@ -2044,14 +2038,14 @@ namespace RALDATIA.MapDefs
 		{
 			// Each step on a code-0 tile adds to party256, counting double while searching. Random
 			// checks start only once the counter passes 12.
-			compare((IComparable)party256, (IComparable)12);
+			compare(party256, 12);
 			if(cmp.gt)
 			{
 				mcl_1216();
 				return;
 			}
 			party256 += 1;
-			compare((IComparable)search, (IComparable)1);
+			compare(search, 1);
 			if(cmp.eq)
 			{
 				party256 += 1;
@@ -2060,15 +2054,15 @@ namespace RALDATIA.MapDefs
 		}
 		protected void mcl_1216()
 		{
-			int dice256 = 10;
-			compare((IComparable)search, (IComparable)1);
+			int chance = 10;
+			compare(search, 1);
 			if(cmp.eq)
 			{
-				dice256 = 25;
+				chance = 25;
 			}
 			// There is a 10 percent chance per step, or 25 percent while searching, of a fight.
 			// Otherwise one of the flavour lines from mcl_1438 is shown.
-			compare((IComparable)random(100), (IComparable)dice256);
+			compare(random(100), chance);
 			if(cmp.gt)
 			{
 				mcl_1438();
@@ -2076,10 +2070,10 @@ namespace RALDATIA.MapDefs
 			}
 			// The second comparison runs only when y is 15. At the entrance tile (4,15), a roll
 			// that would fight shows flavour text instead.
-			compare((IComparable)pos_y, (IComparable)15);
+			compare(pos_y, 15);
 			if(cmp.eq)
 			{
-				compare((IComparable)pos_x, (IComparable)4);
+				compare(pos_x, 4);
 			}
 			if(cmp.eq)
 			{
@@ -2109,7 +2103,7 @@ namespace RALDATIA.MapDefs
 			// The step counter restarts after every generic fight, so the 12-step grace period
 			// applies again.
 			party256 = 0;
-			compare((IComparable)winner, (IComparable)128);
+			compare(winner, 128);
 			if(cmp.eq)
 			{
 				mcl_244();
@@ -2127,7 +2121,7 @@ namespace RALDATIA.MapDefs
 		{
 			// user256 counts flavour messages. Once it passes 5, further ones are suppressed, and
 			// each value from 1 to 6 shows a different line.
-			compare((IComparable)user256, (IComparable)5);
+			compare(user256, 5);
 			if(cmp.gt)
 			{
 				exit();
@@ -2242,7 +2236,7 @@ namespace RALDATIA.MapDefs
 			// result.
 			varlist889 = h_menu("YES", "NO");
 			print_reset("");
-			compare((IComparable)varlist889, (IComparable)1);
+			compare(varlist889, 1);
 		}
 
 		// *************************************************
@@ -2254,7 +2248,7 @@ namespace RALDATIA.MapDefs
 			varlist889 = 11;
 			// The sky colour is 11 by day. Hours 20 to 23 and 0 to 5 use 8, and hours 19 and 6 use
 			// 14. For example, 12 gives 11, 19 gives 14, 21 gives 8, and 6 gives 14.
-			compare((IComparable)time_hours, (IComparable)19);
+			compare(time_hours, 19);
 			if(cmp.gt)
 			{
 				varlist889 = 8;
@@ -2265,7 +2259,7 @@ namespace RALDATIA.MapDefs
 			}
 			// This second comparison overwrites the evening result only for early hours. The two
 			// ranges do not overlap, so the order is harmless.
-			compare((IComparable)time_hours, (IComparable)6);
+			compare(time_hours, 6);
 			if(cmp.lt)
 			{
 				varlist889 = 8;
@@ -2337,12 +2331,12 @@ namespace RALDATIA.MapDefs
 		{
 			// The inn talks only when the party steps onto this tile from a different tile code.
 			// Standing still, or arriving from code 0, stays silent.
-			compare((IComparable)party258, (IComparable)party257);
+			compare(party258, party257);
 			if(cmp.eq)
 			{
 				exit();
 			}
-			compare((IComparable)party257, (IComparable)0);
+			compare(party257, 0);
 			if(cmp.eq)
 			{
 				exit();
@@ -2373,26 +2367,26 @@ namespace RALDATIA.MapDefs
 			load_char_from_slot(0);
 			// If there is not enough platinum, one coin exchange is tried, and the balance is
 			// checked again. The result is left in cmp: equal when paid, not-equal when short.
-			compare((IComparable)char_platinum, (IComparable)varlist890);
+			compare(char_platinum, varlist890);
 			if(cmp.lt)
 			{
 				program(ProgramFunc.ExchangeCoin);
 			}
-			compare((IComparable)char_platinum, (IComparable)varlist890);
+			compare(char_platinum, varlist890);
 			if(cmp.lt)
 			{
 				mcl_2309();
 				return;
 			}
 			char_platinum -= varlist890;
-			compare((IComparable)0, (IComparable)0);
+			compare(0, 0);
 		}
 		protected void mcl_2309()
 		{
 			print_reset("'YOU DON'T HAVE ENOUGH MONEY.'");
 			mcl_1718();
 			// Forces a not-equal result, so the caller treats the payment as failed.
-			compare((IComparable)0, (IComparable)1);
+			compare(0, 1);
 		}
 
 		// *************************************************
@@ -2556,13 +2550,13 @@ namespace RALDATIA.MapDefs
 			treasure(0, 0, 0, 0, 0, 0, 0, 0);
 			combat();
 			party256 = 0;
-			compare((IComparable)winner, (IComparable)128);
+			compare(winner, 128);
 			if(cmp.eq)
 			{
 				mcl_244();
 				return;
 			}
-			compare((IComparable)winner, (IComparable)129);
+			compare(winner, 129);
 			if(cmp.eq)
 			{
 				mcl_1430();
@@ -2651,13 +2645,13 @@ namespace RALDATIA.MapDefs
 			treasure(0, 0, 0, 0, 0, 0, 0, 0);
 			combat();
 			party256 = 0;
-			compare((IComparable)winner, (IComparable)128);
+			compare(winner, 128);
 			if(cmp.eq)
 			{
 				mcl_244();
 				return;
 			}
-			compare((IComparable)winner, (IComparable)129);
+			compare(winner, 129);
 			if(cmp.eq)
 			{
 				mcl_1430();
@@ -2803,13 +2797,13 @@ namespace RALDATIA.MapDefs
 			treasure(0, 0, 0, 0, 0, 0, 0, 0);
 			combat();
 			party256 = 0;
-			compare((IComparable)winner, (IComparable)128);
+			compare(winner, 128);
 			if(cmp.eq)
 			{
 				mcl_244();
 				return;
 			}
-			compare((IComparable)winner, (IComparable)129);
+			compare(winner, 129);
 			if(cmp.eq)
 			{
 				mcl_1430();
@@ -2832,19 +2826,19 @@ namespace RALDATIA.MapDefs
 			// both need candle 13's neighbour 12.
 			varlist889 = input_number(13);
 			varlist890 = time_hours;
-			compare((IComparable)varlist890, (IComparable)12);
+			compare(varlist890, 12);
 			if(cmp.ge)
 			{
 				varlist890 -= 12;
 			}
-			compare((IComparable)varlist890, (IComparable)0);
+			compare(varlist890, 0);
 			if(cmp.eq)
 			{
 				// Without this mapping, midnight would demand candle 0, which is not offered in
 				// the 1 to 13 range.
 				varlist890 = 12;
 			}
-			compare((IComparable)varlist889, (IComparable)varlist890);
+			compare(varlist889, varlist890);
 			if(cmp.eq)
 			{
 				mcl_6129();

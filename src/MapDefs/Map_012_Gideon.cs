@@ -2286,10 +2286,10 @@ namespace RALDATIA.MapDefs
             morale = 99;
             clear_monsters();
             mcl_1529();
-            load_monster(mcl_1479[varlist890], (int)mcl_1489[varlist890]);
+            load_monster(mcl_1479[varlist890], mcl_1489[varlist890]);
             if (mcl_1509[varlist890] != 0)
             {
-                load_monster(mcl_1499[varlist890], (int)mcl_1509[varlist890]);
+                load_monster(mcl_1499[varlist890], mcl_1509[varlist890]);
             }
             treasure(0, 0, 0, 0, 0, 0, 0, 0);
             max_range = 1;
@@ -2360,8 +2360,7 @@ namespace RALDATIA.MapDefs
                 mcl_2298();
                 return;
             }
-            int a = get_table(mcl_2196, party258 - 116);
-            compare(a, 1);
+            compare(get_table(mcl_2196, party258 - 116), 1);
             if (cmp.eq)
             {
                 mcl_2304();
@@ -2582,8 +2581,7 @@ namespace RALDATIA.MapDefs
                 mcl_2909();
                 return;
             }
-            int a = get_table(mcl_2827, party258 - 49);
-            compare(a, 1);
+            compare(get_table(mcl_2827, party258 - 49), 1);
             if (cmp.eq)
             {
                 mcl_2915();
@@ -3343,8 +3341,7 @@ namespace RALDATIA.MapDefs
             print_reset("IF YOUR CHARACTER DIES IN COMBAT AT 15,14 IT WILL BE PLACED IN AN AREA WHERE YOUR ONLY OPTION IS TO REROLL YOUR CHARACTER.  IN ADDITION, ALL ITEMS CURRENTLY ON YOUR CHARACTER WILL BE LOST PERMANENTLY.");
             mcl_2632();
             print_reset("TYPE 'AGREE' IF YOU AGREE TO THESE TERMS FOR COMBAT.");
-            string a = input_text(8);
-            compare(a, "AGREE");
+            compare(input_text(8), "AGREE");
             if (cmp.ne)
             {
                 mcl_2741();
@@ -3571,8 +3568,7 @@ namespace RALDATIA.MapDefs
 
         protected void mcl_11204()
         {
-            int a = get_table(mcl_2827, 2);
-            compare(a, 1);
+            compare(get_table(mcl_2827, 2), 1);
             if (cmp.eq)
             {
                 mcl_11377();

@@ -278,13 +278,13 @@ protected override void Process(MclFunc func){if(func==MclFunc.pre_move){mcl_990
 /// The hidden-passage check runs only while the party is searching (search == 1). It starts the
 /// scan at index 2, the length of mcl_20/mcl_22.
 /// </summary>
-protected void mcl_24(){compare(search,(byte)1);if (cmp.ne) {return;}varlist889=2;mcl_38();}
+protected void mcl_24(){compare(search,1);if (cmp.ne) {return;}varlist889=2;mcl_38();}
 /// <summary>
 /// Counts the index down and calls itself again until it matches the party's square. At zero it
 /// stops without a message. A match still needs random(100) to be no greater than the
 /// find/remove-traps ability plus 10. A higher ability only makes the check easier to pass.
 /// </summary>
-protected void mcl_38(){compare(varlist889,(byte)0);if (cmp.eq) {return;}varlist889-=1;varlist890=get_table(mcl_20,varlist889);compare(varlist890,pos_x);if (cmp.ne) {mcl_38();return;}varlist890=get_table(mcl_22,varlist889);compare(varlist890,pos_y);if (cmp.ne) {mcl_38();return;}varlist890=thief_ability_find_remove_traps+10;compare(random(100),varlist890);if (cmp.gt) {return;}print_reset("IS THAT A HIDDEN PASSAGE?");mcl_1904();}
+protected void mcl_38(){compare(varlist889,0);if (cmp.eq) {return;}varlist889-=1;varlist890=get_table(mcl_20,varlist889);compare(varlist890,pos_x);if (cmp.ne) {mcl_38();return;}varlist890=get_table(mcl_22,varlist889);compare(varlist890,pos_y);if (cmp.ne) {mcl_38();return;}varlist890=thief_ability_find_remove_traps+10;compare(random(100),varlist890);if (cmp.gt) {return;}print_reset("IS THAT A HIDDEN PASSAGE?");mcl_1904();}
 /// <summary>
 /// Startup. The low 7 bits of special are the zone code of the current square (bit 7 is a separate
 /// flag, see mcl_1019). Both the current and previous zone start as that code, so the inn's "just
@@ -292,11 +292,11 @@ protected void mcl_38(){compare(varlist889,(byte)0);if (cmp.eq) {return;}varlist
 /// keeps the position, a return from below goes through mcl_274, and an arrival from the forest is
 /// placed at (0,9). Any other source is sent to mcl_306.
 /// </summary>
-protected void mcl_149(){party258=127&special;party257=party258;party256=0;lost=0;const_floors=0;const_ground=0;load_map(16,2,255);load_walls(11,34,16);roof_col=4;mcl_1959();morale=99;compare(prev_ecl,(byte)AreaId.CrookedReed);if (cmp.eq) {mcl_343();return;}compare(prev_ecl,(byte)AreaId.CrookedReedUnder);if (cmp.eq) {mcl_274();return;}compare(prev_ecl,(byte)AreaId.TwistedForestEast);if (cmp.ne) {mcl_306();return;}pos_x=0;pos_y=9;mcl_343();}
+protected void mcl_149(){party258=127&special;party257=party258;party256=0;lost=0;const_floors=0;const_ground=0;load_map(16,2,255);load_walls(11,34,16);roof_col=4;mcl_1959();morale=99;compare(prev_ecl,AreaId.CrookedReed);if (cmp.eq) {mcl_343();return;}compare(prev_ecl,AreaId.CrookedReedUnder);if (cmp.eq) {mcl_274();return;}compare(prev_ecl,AreaId.TwistedForestEast);if (cmp.ne) {mcl_306();return;}pos_x=0;pos_y=9;mcl_343();}
 /// <summary>
 /// Coming back up at (15,9) sets host4000. The market speaker in mcl_2799 reads this flag.
 /// </summary>
-protected void mcl_274(){compare(pos_x,(byte)15);if (cmp.ne) {mcl_343();return;}compare(pos_y,(byte)9);if (cmp.ne) {mcl_343();return;}host4000=1;mcl_343();}
+protected void mcl_274(){compare(pos_x,15);if (cmp.ne) {mcl_343();return;}compare(pos_y,9);if (cmp.ne) {mcl_343();return;}host4000=1;mcl_343();}
 /// <summary>
 /// Places the party at (3,15). Doors and monsters in the region are cleared at most once per game
 /// day. host3000 remembers the day, so a second arrival on the same day keeps the current state.
@@ -313,37 +313,37 @@ protected void mcl_343(){program(ProgramFunc.MoveToPriorSpot);program(ProgramFun
 /// Answering with the first choice backs the party off. Any other answer, or a combat not started
 /// by moving, falls through to the fight dispatch.
 /// </summary>
-protected void mcl_350(){party257=party258;party258=127&special;compare(other_combat,(byte)CombatWord.None);if (cmp.eq) {mcl_436();return;}compare(how_combat,(byte)CombatStartMethod.MovedOn);if (cmp.ne) {mcl_526();return;}print_reset("THERE'S A BATTLE AHEAD.  CONTINUE?");mcl_1934();if (cmp.ne) {mcl_526();return;}other_combat=CombatWord.None;mcl_2013();}
+protected void mcl_350(){party257=party258;party258=127&special;compare(other_combat,CombatWord.None);if (cmp.eq) {mcl_436();return;}compare(how_combat,CombatStartMethod.MovedOn);if (cmp.ne) {mcl_526();return;}print_reset("THERE'S A BATTLE AHEAD.  CONTINUE?");mcl_1934();if (cmp.ne) {mcl_526();return;}other_combat=CombatWord.None;mcl_2013();}
 /// <summary>
 /// Zones 0..22 map one-to-one to the handlers below. Anything above 22 is treated as a
 /// scripted-fight zone by mcl_526.
 /// </summary>
-protected void mcl_436(){mcl_24();compare(party258,(byte)(22));if (cmp.gt) {mcl_526();return;}switch(party258){case (byte)0:mcl_1251();return;case (byte)1:mcl_2176();return;case (byte)2:mcl_2222();return;case (byte)3:mcl_2355();return;case (byte)4:mcl_2440();return;case (byte)5:mcl_2575();return;case (byte)6:mcl_2655();return;case (byte)7:mcl_2730();return;case (byte)8:mcl_2799();return;case (byte)9:mcl_3013();return;case (byte)10:mcl_3069();return;case (byte)11:mcl_3224();return;case (byte)12:mcl_3321();return;case (byte)13:mcl_3487();return;case (byte)14:mcl_3591();return;case (byte)15:mcl_3660();return;case (byte)16:mcl_3738();return;case (byte)17:mcl_3837();return;case (byte)18:mcl_3916();return;case (byte)19:mcl_4008();return;case (byte)20:mcl_4149();return;case (byte)21:mcl_4480();return;case (byte)22:mcl_4535();return;default:mcl_526();return;}}
+protected void mcl_436(){mcl_24();compare(party258,22);if (cmp.gt) {mcl_526();return;}switch(party258){case 0:mcl_1251();return;case 1:mcl_2176();return;case 2:mcl_2222();return;case 3:mcl_2355();return;case 4:mcl_2440();return;case 5:mcl_2575();return;case 6:mcl_2655();return;case 7:mcl_2730();return;case 8:mcl_2799();return;case 9:mcl_3013();return;case 10:mcl_3069();return;case 11:mcl_3224();return;case 12:mcl_3321();return;case 13:mcl_3487();return;case 14:mcl_3591();return;case 15:mcl_3660();return;case 16:mcl_3738();return;case 17:mcl_3837();return;case 18:mcl_3916();return;case 19:mcl_4008();return;case 20:mcl_4149();return;case 21:mcl_4480();return;case 22:mcl_4535();return;default:mcl_526();return;}}
 /// <summary>
 /// Clamps the zone to at least 124, so mcl_543 always gets an offset of 0..3. party258 never
 /// exceeds 127 because of the &amp;127 mask.
 /// </summary>
-protected void mcl_526(){compare(party258,(byte)124);if (cmp.gt) {mcl_543();return;}party258=(byte)124;mcl_543();}
+protected void mcl_526(){compare(party258,124);if (cmp.gt) {mcl_543();return;}party258=124;mcl_543();}
 /// <summary>
 /// mcl_876 and mcl_891 act as boolean returns through cmp. mcl_891 leaves cmp equal, meaning
 /// "nothing to do", and mcl_876 leaves it not equal, meaning "fight". With no combat pending,
 /// offset 0 exits and offsets 1..3 go on to their scripted fight. Example: zone 126 gives offset 2,
 /// which leads to the fight in mcl_4987.
 /// </summary>
-protected void mcl_543(){varlist889=party258-124;compare(other_combat,(byte)CombatWord.None);if (cmp.ne) {mcl_584();return;}if (cmp.eq){switch(varlist889){case (byte)0:mcl_891();break;case (byte)1:mcl_876();break;case (byte)2:mcl_876();break;case (byte)3:mcl_876();break;default:break;}}if (cmp.eq) {exit();}mcl_584();}
+protected void mcl_543(){varlist889=party258-124;compare(other_combat,CombatWord.None);if (cmp.ne) {mcl_584();return;}if (cmp.eq){switch(varlist889){case 0:mcl_891();break;case 1:mcl_876();break;case 2:mcl_876();break;case 3:mcl_876();break;default:break;}}if (cmp.eq) {exit();}mcl_584();}
 /// <summary>
 /// Clears the monster list and morale before loading a new group. Offset 0 is the ordinary street
 /// fight, and 1..3 are the three fights that drop the party below.
 /// </summary>
-protected void mcl_584(){party259=0;clear_monsters();morale=99;switch(varlist889){case (byte)0:mcl_1376();return;case (byte)1:mcl_4664();return;case (byte)2:mcl_4987();return;case (byte)3:mcl_5488();return;default:compare(time_hours,(byte)12);if (cmp.lt) {mcl_882();return;}mcl_855();return;}}
+protected void mcl_584(){party259=0;clear_monsters();morale=99;switch(varlist889){case 0:mcl_1376();return;case 1:mcl_4664();return;case 2:mcl_4987();return;case 3:mcl_5488();return;default:compare(time_hours,12);if (cmp.lt) {mcl_882();return;}mcl_855();return;}}
 /// <summary>
 /// A table entry of 1 means "already handled", so mcl_891 reports nothing to do.
 /// </summary>
-protected void mcl_855(){varlist890=get_table(host1000,varlist889);compare(varlist890,(byte)1);if (cmp.eq) {mcl_891();return;}mcl_876();}
+protected void mcl_855(){varlist890=get_table(host1000,varlist889);compare(varlist890,1);if (cmp.eq) {mcl_891();return;}mcl_876();}
 /// <summary>
 /// Sets cmp to not equal, read by the caller as "fight".
 /// </summary>
-protected void mcl_876(){compare(0,(byte)1);}
+protected void mcl_876(){compare(0,1);}
 /// <summary>
 /// Before noon the entry for this offset is reset to 0.
 /// </summary>
@@ -351,40 +351,40 @@ protected void mcl_882(){save_table(0,host1000,varlist889);mcl_891();}
 /// <summary>
 /// Sets cmp to equal, read by the caller as "nothing to do".
 /// </summary>
-protected void mcl_891(){compare(0,(byte)0);}
+protected void mcl_891(){compare(0,0);}
 /// <summary>
 /// Pre-move. While still on the map, only the sky colour is refreshed and the script ends.
 /// </summary>
-protected void mcl_990(){compare(off_map,(byte)0);if (cmp.ne) {mcl_1006();return;}mcl_1959();exit();}
+protected void mcl_990(){compare(off_map,0);if (cmp.ne) {mcl_1006();return;}mcl_1959();exit();}
 /// <summary>
 /// Leaving from x == 0 heads to the Twisted Forest. Every other edge leads to Cragspire.
 /// </summary>
-protected void mcl_1006(){compare(pos_x,(byte)0);if (cmp.eq) {new_mcl(AreaId.TwistedForestEast);}new_mcl(AreaId.Cragspire);}
+protected void mcl_1006(){compare(pos_x,0);if (cmp.eq) {new_mcl(AreaId.TwistedForestEast);}new_mcl(AreaId.Cragspire);}
 /// <summary>
 /// Camping rules. Zone 10 and zones above 90 forbid rest entirely. A square with bit 7 set and zone
 /// 0 uses rest_check 144 with rest_prob 2. Every other square falls through to mcl_1091. Training
 /// mode is cleared here so a stale value cannot carry into rest.
 /// </summary>
-protected void mcl_1019(){train=0;party258=special&127;compare(party258,(byte)10);if (cmp.eq) {mcl_1104();return;}compare(party258,(byte)90);if (cmp.gt) {mcl_1104();return;}compare(special,(byte)128);if (cmp.lt) {mcl_1091();return;}compare(party258,(byte)0);if (cmp.ne) {mcl_1091();return;}rest_check=(byte)144;rest_prob=(byte)2;exit();}
+protected void mcl_1019(){train=0;party258=special&127;compare(party258,10);if (cmp.eq) {mcl_1104();return;}compare(party258,90);if (cmp.gt) {mcl_1104();return;}compare(special,128);if (cmp.lt) {mcl_1091();return;}compare(party258,0);if (cmp.ne) {mcl_1091();return;}rest_check=144;rest_prob=2;exit();}
 /// <summary>
 /// Default rest values for ordinary squares.
 /// </summary>
-protected void mcl_1091(){rest_check=(byte)1;rest_prob=(byte)100;exit();}
+protected void mcl_1091(){rest_check=1;rest_prob=100;exit();}
 /// <summary>
 /// Zero check and zero probability together disable resting here.
 /// </summary>
-protected void mcl_1104(){rest_check=(byte)0;rest_prob=(byte)0;exit();}
+protected void mcl_1104(){rest_check=0;rest_prob=0;exit();}
 /// <summary>
 /// A camp encounter. While train is 124 it is skipped. In zone 0 it becomes a street fight. In any
 /// other zone the party is only told to camp elsewhere.
 /// </summary>
-protected void mcl_1117(){print_reset("");compare(train,(byte)124);if (cmp.eq) {exit();}party258=special&127;compare(party258,(byte)0);if (cmp.eq) {mcl_1376();return;}print("TRY CAMPING SOMEWHERE ELSE INSIDE.");mcl_1904();exit();}
+protected void mcl_1117(){print_reset("");compare(train,124);if (cmp.eq) {exit();}party258=special&127;compare(party258,0);if (cmp.eq) {mcl_1376();return;}print("TRY CAMPING SOMEWHERE ELSE INSIDE.");mcl_1904();exit();}
 /// <summary>
 /// Splits the map into encounter zones and leaves the result in varlist890. Rows y &lt;= 2 give 1.
 /// Otherwise, x &lt;= 5 or y &gt;= 12 gives 0, and the rest gives 2. The order of the tests
 /// matters: (3,1) gives 1, (3,5) gives 0, and (8,6) gives 2.
 /// </summary>
-protected void mcl_1197(){compare(pos_y,(byte)2);if (cmp.le) {mcl_1237();return;}compare(pos_x,(byte)5);if (cmp.le) {mcl_1244();return;}compare(pos_y,(byte)12);if (cmp.ge) {mcl_1244();return;}varlist890=2;}
+protected void mcl_1197(){compare(pos_y,2);if (cmp.le) {mcl_1237();return;}compare(pos_x,5);if (cmp.le) {mcl_1244();return;}compare(pos_y,12);if (cmp.ge) {mcl_1244();return;}varlist890=2;}
 protected void mcl_1237(){varlist890=1;}
 protected void mcl_1244(){varlist890=0;}
 /// <summary>
@@ -392,19 +392,19 @@ protected void mcl_1244(){varlist890=0;}
 /// encounter pressure about twice as fast. Once the counter exceeds 12, each further step rolls for
 /// an encounter.
 /// </summary>
-protected void mcl_1251(){compare(party256,(byte)12);if (cmp.gt) {mcl_1288();return;}party256+=1;compare(search,(byte)1);if (cmp.eq) {party256+=1;}exit();}
+protected void mcl_1251(){compare(party256,12);if (cmp.gt) {mcl_1288();return;}party256+=1;compare(search,1);if (cmp.eq) {party256+=1;}exit();}
 /// <summary>
 /// The encounter chance is 10 in 100, or 25 while searching. A failed roll gives flavour text
 /// instead of a fight. The entry squares (0,9) and (3,15) never start a fight, and neither does
 /// zone 2 from mcl_1197.
 /// </summary>
-protected void mcl_1288(){int mvar_1=10;compare(search,(byte)1);if (cmp.eq) {mvar_1=25;}compare(random(100),mvar_1);if (cmp.gt) {mcl_1548();return;}compare(pos_x,(byte)0);if (cmp.eq){compare(pos_y,(byte)9);}if (cmp.eq) {mcl_1548();return;}compare(pos_y,(byte)15);if (cmp.eq){compare(pos_x,(byte)3);}if (cmp.eq) {mcl_1548();return;}mcl_1197();compare(varlist890,(byte)2);if (cmp.eq) {mcl_1548();return;}mcl_1376();}
+protected void mcl_1288(){int chance=10;compare(search,1);if (cmp.eq) {chance=25;}compare(random(100),chance);if (cmp.gt) {mcl_1548();return;}compare(pos_x,0);if (cmp.eq){compare(pos_y,9);}if (cmp.eq) {mcl_1548();return;}compare(pos_y,15);if (cmp.eq){compare(pos_x,3);}if (cmp.eq) {mcl_1548();return;}mcl_1197();compare(varlist890,2);if (cmp.eq) {mcl_1548();return;}mcl_1376();}
 /// <summary>
 /// Loads both monster tables at the zone index from mcl_1197. Example: zone 1 loads 6 of the second
 /// NPC in mcl_1182 and 1 of the second NPC in mcl_1188. The step counter restarts only after the
 /// fight. winner 128 goes to mcl_306, and any other result returns the party to the prior spot.
 /// </summary>
-protected void mcl_1376(){print_reset("IT'S A FIGHT!");morale=99;clear_monsters();mcl_1197();load_monster(mcl_1182,mcl_1185,varlist890);load_monster(mcl_1188,mcl_1191,varlist890);treasure(0,0,0,0,0,0,0,0);max_range=1;surprise=2;combat();party256=0;compare(winner,(byte)128);if (cmp.eq) {mcl_306();return;}mcl_1541();}
+protected void mcl_1376(){print_reset("IT'S A FIGHT!");morale=99;clear_monsters();mcl_1197();load_monster(mcl_1182,mcl_1185,varlist890);load_monster(mcl_1188,mcl_1191,varlist890);treasure(0,0,0,0,0,0,0,0);max_range=1;surprise=2;combat();party256=0;compare(winner,128);if (cmp.eq) {mcl_306();return;}mcl_1541();}
 /// <summary>
 /// Steps back to the previous square and redraws.
 /// </summary>
@@ -413,7 +413,7 @@ protected void mcl_1541(){program(ProgramFunc.MoveToPriorSpot);mcl_1899();}
 /// Flavour messages advance once per failed encounter roll, and user256 counts how many have been
 /// shown. After the sixth, user256 is 6 and every later call exits silently.
 /// </summary>
-protected void mcl_1548(){compare(user256,(byte)5);if (cmp.gt) {exit();}user256=1+user256;switch(user256){case (byte)0:mcl_1592();return;case (byte)1:mcl_1592();return;case (byte)2:mcl_1618();return;case (byte)3:mcl_1667();return;case (byte)4:mcl_1694();return;case (byte)5:mcl_1776();return;case (byte)6:mcl_1873();return;default:mcl_1592();return;}}
+protected void mcl_1548(){compare(user256,5);if (cmp.gt) {exit();}user256=1+user256;switch(user256){case 0:mcl_1592();return;case 1:mcl_1592();return;case 2:mcl_1618();return;case 3:mcl_1667();return;case 4:mcl_1694();return;case 5:mcl_1776();return;case 6:mcl_1873();return;default:mcl_1592();return;}}
 protected void mcl_1592(){print_reset("WAS THAT A SOUND?  MAYBE NOT.");exit();}
 protected void mcl_1618(){print_reset("YOU SEE SOMETHING IN THE CORNER OF YOUR EYE.  IT'S GONE NOW.");exit();}
 protected void mcl_1667(){print_reset("HMM.  STRANGE SLURPING NOISES.");exit();}
@@ -433,14 +433,14 @@ protected void mcl_1904(){varlist889=h_menu(new string[]{"PRESS ENTER TO CONTINU
 /// A yes/no prompt that leaves cmp equal when the second choice ("NO") is picked. Callers branch on
 /// cmp straight after the call.
 /// </summary>
-protected void mcl_1934(){varlist889=h_menu(new string[]{"YES","NO"});print_reset("");compare(varlist889,(byte)1);}
+protected void mcl_1934(){varlist889=h_menu(new string[]{"YES","NO"});print_reset("");compare(varlist889,1);}
 /// <summary>
 /// Sky colour by hour. Hours 20..23 and 0..5 give 8, hours 6 and 19 give 14, and everything else
 /// gives 11. The second test is not reached for hours after 19 because it only acts on values below
 /// or equal to 6. Example: at 19 the first test sets 14, and 19 is not below or equal to 6, so 14
 /// stays.
 /// </summary>
-protected void mcl_1959(){varlist889=11;compare(time_hours,(byte)19);if (cmp.gt) {varlist889=8;}if (cmp.eq) {varlist889=14;}compare(time_hours,(byte)6);if (cmp.lt) {varlist889=8;}if (cmp.eq) {varlist889=14;}sky_col=varlist889;}
+protected void mcl_1959(){varlist889=11;compare(time_hours,19);if (cmp.gt) {varlist889=8;}if (cmp.eq) {varlist889=14;}compare(time_hours,6);if (cmp.lt) {varlist889=8;}if (cmp.eq) {varlist889=14;}sky_col=varlist889;}
 protected void mcl_2013(){print_reset("YOU MOVE AWAY.");mcl_2027();}
 /// <summary>
 /// Backs the party out of the current square. head_num 255 clears the portrait. facing4 is
@@ -448,17 +448,17 @@ protected void mcl_2013(){print_reset("YOU MOVE AWAY.");mcl_2027();}
 /// on the prior spot. It re-enters mcl_350, so any handler on the square the party lands on still
 /// runs.
 /// </summary>
-protected void mcl_2027(){head_num=255;program(ProgramFunc.StopFollowingIfHere);facing4+=(byte)2;program(ProgramFunc.MoveForward);facing4+=(byte)2;program(ProgramFunc.MoveToPriorSpot);program(ProgramFunc.UpdatePositionAndView);mcl_350();}
+protected void mcl_2027(){head_num=255;program(ProgramFunc.StopFollowingIfHere);facing4+=2;program(ProgramFunc.MoveForward);facing4+=2;program(ProgramFunc.MoveToPriorSpot);program(ProgramFunc.UpdatePositionAndView);mcl_350();}
 /// <summary>
 /// Charges varlist890 platinum to the character in slot 0. If the coins fall short, a coin exchange
 /// is tried before a second check. cmp is left equal on success and not equal on failure, and the
 /// deduction happens only on success.
 /// </summary>
-protected void mcl_2098(){load_char_from_slot(0);compare(char_platinum,varlist890);if (cmp.lt) {program(ProgramFunc.ExchangeCoin);}compare(char_platinum,varlist890);if (cmp.lt) {mcl_2140();return;}char_platinum-=varlist890;compare(0,(byte)0);}
+protected void mcl_2098(){load_char_from_slot(0);compare(char_platinum,varlist890);if (cmp.lt) {program(ProgramFunc.ExchangeCoin);}compare(char_platinum,varlist890);if (cmp.lt) {mcl_2140();return;}char_platinum-=varlist890;compare(0,0);}
 /// <summary>
 /// Failure path: shows the message and leaves cmp not equal for the caller.
 /// </summary>
-protected void mcl_2140(){print_reset("'YOU DON'T HAVE ENOUGH MONEY.'");mcl_1904();compare(0,(byte)1);}
+protected void mcl_2140(){print_reset("'YOU DON'T HAVE ENOUGH MONEY.'");mcl_1904();compare(0,1);}
 protected void mcl_2176(){print_reset("A SIGN ABOVE THIS GATE SAYS:");print_return();print("          'TO CRAGSPIRE'");exit();}
 protected void mcl_2222(){print_reset("A SIGN BESIDE THIS GATE SAYS:");print_return();print("'PAST THIS GATE LIES THE TWISTED FOREST");print_return();print("WHERE NONE DARE TO TREAD,");print_return();print("NEITHER EVIL NOR GOOD.");print_return();print("GO BACK NOW...IF SURVIVE YOU WOULD.'");exit();}
 protected void mcl_2355(){print_reset("A BRASS PLATE BOLTED TO THIS GATE");print_return();print("BEARS THE INSCRIPTION: 'TO BE OPENED");print_return();print("ONLY BY THOSE FROM BEYOND.'");exit();}
@@ -471,7 +471,7 @@ protected void mcl_2730(){print_reset("A SIGN HANGING ABOVE THE STREET");print_r
 /// (host4000 set), the current hour is stored in host3002, which silences the speech until the hour
 /// changes.
 /// </summary>
-protected void mcl_2799(){compare(facing4,(byte)2);if (cmp.ne) {exit();}compare(host4000,(byte)1);if (cmp.ne) {mcl_2826();return;}host3002=time_hours;exit();}
+protected void mcl_2799(){compare(facing4,2);if (cmp.ne) {exit();}compare(host4000,1);if (cmp.ne) {mcl_2826();return;}host3002=time_hours;exit();}
 /// <summary>
 /// Speaks at most once per value of host3002. Backing off afterwards stops the speech repeating on
 /// the same square.
@@ -483,12 +483,12 @@ protected void mcl_3013(){print_reset("A SIGN ABOVE THE DOOR HERE SAYS:");print_
 /// equals the current one or was 0. Declining, or being unable to pay the 1-platinum fee, backs the
 /// party out.
 /// </summary>
-protected void mcl_3069(){compare(party258,party257);if (cmp.eq) {exit();}compare(party257,(byte)0);if (cmp.eq) {exit();}load_pic(PictureId.FemaleCatInn);print_reset("'WELCOME TO CROOKED REED,' SAYS THE ");print("INNKEEPER.  'WOULD YOU LIKE TO REST FOR 1 PLATINUM?'");mcl_1934();if (cmp.eq) {mcl_2027();return;}varlist890=(byte)1;mcl_2098();if (cmp.ne) {mcl_2027();return;}print_reset("THE INNKEEPER CHANGES YOUR MONEY.  'YOU MAY REST NOW.'");mcl_1899();}
+protected void mcl_3069(){compare(party258,party257);if (cmp.eq) {exit();}compare(party257,0);if (cmp.eq) {exit();}load_pic(PictureId.FemaleCatInn);print_reset("'WELCOME TO CROOKED REED,' SAYS THE ");print("INNKEEPER.  'WOULD YOU LIKE TO REST FOR 1 PLATINUM?'");mcl_1934();if (cmp.eq) {mcl_2027();return;}varlist890=1;mcl_2098();if (cmp.ne) {mcl_2027();return;}print_reset("THE INNKEEPER CHANGES YOUR MONEY.  'YOU MAY REST NOW.'");mcl_1899();}
 protected void mcl_3224(){print_reset("A BRASS SIGN, NEATLY POLISHED AND ENGRAVED IN A BEAUTIFUL BUT SIMPLE MANNER, SAYS:");print_return();print_return();print("       'LANOL THE BELL-CASTER'");exit();}
 /// <summary>
 /// The greeter only speaks when facing direction 0.
 /// </summary>
-protected void mcl_3321(){compare(facing4,(byte)0);if (cmp.ne) {exit();}head_num=50;load_pic(PictureId.body51);head_num=255;print_reset("'WELCOME! WE ARE GLAD YOU'RE HERE TO HELP DEFEND US FROM THE GRIFFONS. BEWARE ALSO OF THE ROAD TO THE NORTH-- I HEAR MANY STORIES OF GREAT LIZARDS THERE, PERHAPS EVEN DRAGONS!'");mcl_1904();mcl_1899();}
+protected void mcl_3321(){compare(facing4,0);if (cmp.ne) {exit();}head_num=50;load_pic(PictureId.body51);head_num=255;print_reset("'WELCOME! WE ARE GLAD YOU'RE HERE TO HELP DEFEND US FROM THE GRIFFONS. BEWARE ALSO OF THE ROAD TO THE NORTH-- I HEAR MANY STORIES OF GREAT LIZARDS THERE, PERHAPS EVEN DRAGONS!'");mcl_1904();mcl_1899();}
 protected void mcl_3487(){print_reset("A SIGN ABOVE THE DOOR SAYS:");print_return();print(" 'THE CROOKED REED STABLE AND EQUINE");print_return();print("           SUPPLY SHOP");print_return();print("    WE SELL LANOL STIRRUPS'");exit();}
 protected void mcl_3591(){print_reset("THERE IS THE SMELL OF HORSES");print_return();print("HERE, BUT ASIDE FROM THAT THE STABLES");print_return();print("ARE EMPTY.");exit();}
 protected void mcl_3660(){print_reset("A SIGN BY THE DOOR READS:");print_return();print("  'THE SWORD OF BROTHERHOOD");print_return();print(" CROOKED REED ARMS AND ARMOR SHOP'");exit();}
@@ -502,35 +502,35 @@ protected void mcl_3916(){load_pic(PictureId.FemalePurpleWithRedCloak);print_res
 /// <summary>
 /// The description is shown only when facing direction 1.
 /// </summary>
-protected void mcl_4008(){compare(facing4,(byte)1);if (cmp.ne) {exit();}print_reset("YOU GAZE IN AMAZEMENT AT THE MAGNIFICENT HOME BEFORE YOU. YOU ARE DRAWN TOWARD THE LAUGHTER AND MUSIC COMING FROM WITHIN.'YOU REALIZE THAT THIS IS WHERE FATHER BART'S GUARDS GO TO LET OFF A LITTLE STEAM!'");exit();}
+protected void mcl_4008(){compare(facing4,1);if (cmp.ne) {exit();}print_reset("YOU GAZE IN AMAZEMENT AT THE MAGNIFICENT HOME BEFORE YOU. YOU ARE DRAWN TOWARD THE LAUGHTER AND MUSIC COMING FROM WITHIN.'YOU REALIZE THAT THIS IS WHERE FATHER BART'S GUARDS GO TO LET OFF A LITTLE STEAM!'");exit();}
 /// <summary>
 /// The quest briefing is shown only when facing direction 1. It has three pages separated by
 /// pauses.
 /// </summary>
-protected void mcl_4149(){compare(facing4,(byte)1);if (cmp.ne) {exit();}load_pic(PictureId.FWDragon);print_reset("FW DRAGON GLARES DOWN AT YOU.  'WELL, SINCE YOU'RE HERE... I AM DRAGON, THE HEAD OF FATHER BART'S GUARD. I'M A LITTLE BUSY WITH MY FRIEND LUST AT THE MOMENT, SO LISTEN CLOSELY.'");mcl_1904();print_reset("MANY STRANGE THINGS HAVE BEEN HAPPENING HERE, BUT NONE STRANGER THAN THE DISAPPEARANCE OF NO LESS THAN THREE FARMERS IN THE RESIDENTIAL AREA IN THE WEST OF THIS TINY TOWN.");mcl_1904();print_reset("FIND WHO OR WHAT STOLE THEM AWAY FROM HERE, AND YOU MAY GET TO THE BOTTOM OF THE MANY TROUBLES WE NOW FACE.");mcl_1899();}
+protected void mcl_4149(){compare(facing4,1);if (cmp.ne) {exit();}load_pic(PictureId.FWDragon);print_reset("FW DRAGON GLARES DOWN AT YOU.  'WELL, SINCE YOU'RE HERE... I AM DRAGON, THE HEAD OF FATHER BART'S GUARD. I'M A LITTLE BUSY WITH MY FRIEND LUST AT THE MOMENT, SO LISTEN CLOSELY.'");mcl_1904();print_reset("MANY STRANGE THINGS HAVE BEEN HAPPENING HERE, BUT NONE STRANGER THAN THE DISAPPEARANCE OF NO LESS THAN THREE FARMERS IN THE RESIDENTIAL AREA IN THE WEST OF THIS TINY TOWN.");mcl_1904();print_reset("FIND WHO OR WHAT STOLE THEM AWAY FROM HERE, AND YOU MAY GET TO THE BOTTOM OF THE MANY TROUBLES WE NOW FACE.");mcl_1899();}
 protected void mcl_4480(){print_reset("A SIGN ABOVE THE DOOR READS:");print_return();print_return();print("    'CROOKED REED TRAINING ACADEMY'");exit();}
 /// <summary>
 /// train is set to 127 only for the trainer visit and is always reset to 0 in mcl_4581, so camping
 /// rules never see the trainer value. Declining skips straight to the farewell.
 /// </summary>
-protected void mcl_4535(){load_pic(PictureId.MaleDarkSkinArmor);print_reset("WOULD YOU LIKE TO TRAIN?'");mcl_1934();if (cmp.eq) {mcl_4581();return;}train=(byte)127;program(ProgramFunc.EnterTrainer);load_pic(PictureId.MaleDarkSkinArmor);mcl_4581();}
-protected void mcl_4581(){train=(byte)0;print_reset("'YOU'RE SHOWING GREAT PROGRESS. RETURN AGAIN WHEN YOU ARE READY.' YOU EXIT THE ACADEMY.");mcl_1904();mcl_2027();}
+protected void mcl_4535(){load_pic(PictureId.MaleDarkSkinArmor);print_reset("WOULD YOU LIKE TO TRAIN?'");mcl_1934();if (cmp.eq) {mcl_4581();return;}train=127;program(ProgramFunc.EnterTrainer);load_pic(PictureId.MaleDarkSkinArmor);mcl_4581();}
+protected void mcl_4581(){train=0;print_reset("'YOU'RE SHOWING GREAT PROGRESS. RETURN AGAIN WHEN YOU ARE READY.' YOU EXIT THE ACADEMY.");mcl_1904();mcl_2027();}
 /// <summary>
 /// First scripted fight. winner 128 resets the party as after a street loss, and 129 steps back
 /// without completing anything. varlist889 carries the quest number (1) into CompleteServerQuest,
 /// so it must be set immediately before that call. The position must be set before the map change,
 /// because startup on the lower map reads it.
 /// </summary>
-protected void mcl_4664(){load_monster(NpcId.WIDOW_MAKER,4);load_monster(NpcId.ICE_WORM,1);combat();party256=0;compare(winner,(byte)128);if (cmp.eq) {mcl_306();return;}compare(winner,(byte)129);if (cmp.eq) {mcl_1541();return;}varlist889=1;program(ProgramFunc.CompleteServerQuest);print_reset("YOU TURN TO LEAVE THE TINY ROOM, BUT THE DOOR REFUSES TO YIELD. THE FLOOR DROPS AWAY, AND YOU ARE PROPELLED DOWN A DARK AND MUSTY CHUTE. YOU FALL A VERY LONG WAY, AND ARE FINALLY");mcl_1904();print_reset("DEPOSITED IN A CACOPHANY OF CLANKING METAL ON THE FLOOR OF A BEAUTIFULLY DECORATED ROOM. THE OPENING FROM WHENCE YOU CAME IS NOWHERE TO BE SEEN.");mcl_1904();pos_x=15;pos_y=10;new_mcl(AreaId.CrookedReedUnder);}
+protected void mcl_4664(){load_monster(NpcId.WIDOW_MAKER,4);load_monster(NpcId.ICE_WORM,1);combat();party256=0;compare(winner,128);if (cmp.eq) {mcl_306();return;}compare(winner,129);if (cmp.eq) {mcl_1541();return;}varlist889=1;program(ProgramFunc.CompleteServerQuest);print_reset("YOU TURN TO LEAVE THE TINY ROOM, BUT THE DOOR REFUSES TO YIELD. THE FLOOR DROPS AWAY, AND YOU ARE PROPELLED DOWN A DARK AND MUSTY CHUTE. YOU FALL A VERY LONG WAY, AND ARE FINALLY");mcl_1904();print_reset("DEPOSITED IN A CACOPHANY OF CLANKING METAL ON THE FLOOR OF A BEAUTIFULLY DECORATED ROOM. THE OPENING FROM WHENCE YOU CAME IS NOWHERE TO BE SEEN.");mcl_1904();pos_x=15;pos_y=10;new_mcl(AreaId.CrookedReedUnder);}
 /// <summary>
 /// Second scripted fight, quest 2. The party lands at (2,7) on the lower map.
 /// </summary>
-protected void mcl_4987(){load_pic(PictureId.Ettin);load_monster(NpcId.ETTIN,4);load_monster(NpcId.PYRO_SNAKE,4);combat();party256=0;compare(winner,(byte)128);if (cmp.eq) {mcl_306();return;}compare(winner,(byte)129);if (cmp.eq) {mcl_1541();return;}varlist889=2;program(ProgramFunc.CompleteServerQuest);print_reset("YOU POKE THROUGH THE HIDEOUT OF THE TWO-HEADED MONSTERS, LOOKING FOR ANY FINAL SHRED OF TREASURE. INSTEAD OF TREASURE YOU FIND A WET, DARK HOLE, JUST BIG ENOUGH TO SWALLOW YOUR ENTIRE");mcl_1904();print_reset("BODY WHEN YOU UNWITTINGLY STEP INTO IT. FOR A FEW MOMENTS YOU ARE STUCK, UNABLE TO GO UP OR DOWN, BUT THEN THE FOUL-SMELLING SIDES OF THE HOLE GIVE WAY, AND YOU ARE UNCEREMONIOUSLY");mcl_1904();print_reset("DROPPED INTO THE CAVERN BELOW. THE HOLE IS NOW 10 FEET ABOVE YOUR HEAD, MUCH TOO HIGH TO EVER HOPE TO REACH. YOU EXAMINE THE MAN-MADE WALLS AND REALIZE THERE MUST BE ANOTHER WAY OUT.");mcl_1904();pos_x=2;pos_y=7;new_mcl(AreaId.CrookedReedUnder);}
+protected void mcl_4987(){load_pic(PictureId.Ettin);load_monster(NpcId.ETTIN,4);load_monster(NpcId.PYRO_SNAKE,4);combat();party256=0;compare(winner,128);if (cmp.eq) {mcl_306();return;}compare(winner,129);if (cmp.eq) {mcl_1541();return;}varlist889=2;program(ProgramFunc.CompleteServerQuest);print_reset("YOU POKE THROUGH THE HIDEOUT OF THE TWO-HEADED MONSTERS, LOOKING FOR ANY FINAL SHRED OF TREASURE. INSTEAD OF TREASURE YOU FIND A WET, DARK HOLE, JUST BIG ENOUGH TO SWALLOW YOUR ENTIRE");mcl_1904();print_reset("BODY WHEN YOU UNWITTINGLY STEP INTO IT. FOR A FEW MOMENTS YOU ARE STUCK, UNABLE TO GO UP OR DOWN, BUT THEN THE FOUL-SMELLING SIDES OF THE HOLE GIVE WAY, AND YOU ARE UNCEREMONIOUSLY");mcl_1904();print_reset("DROPPED INTO THE CAVERN BELOW. THE HOLE IS NOW 10 FEET ABOVE YOUR HEAD, MUCH TOO HIGH TO EVER HOPE TO REACH. YOU EXAMINE THE MAN-MADE WALLS AND REALIZE THERE MUST BE ANOTHER WAY OUT.");mcl_1904();pos_x=2;pos_y=7;new_mcl(AreaId.CrookedReedUnder);}
 /// <summary>
 /// Third scripted fight, quest 3. On winner 129 the party goes to mcl_6032 rather than the prior
 /// spot. A win lands the party at (15,0) below.
 /// </summary>
-protected void mcl_5488(){load_pic(PictureId.Shambler);load_monster(NpcId.SHAMBLING_MOUND,5);combat();party256=0;compare(winner,(byte)128);if (cmp.eq) {mcl_306();return;}compare(winner,(byte)129);if (cmp.eq) {mcl_6032();return;}varlist889=3;program(ProgramFunc.CompleteServerQuest);print_reset("THE SHAMBLERS ARE DEAD, THEIR EVER-GRASPING TENTACLES AND BRANCHES ALREADY WILTING IN THE SUN. SO WHY ARE VINES WRAPPING THEMSELVES TIGHTLY AROUND YOUR ANKLES AND PULLING AT YOU?");mcl_1904();print_reset("YOU HACK AT THEM FURIOUSLY, BUT FOR EVERY VINE YOU SEVER TWO MORE TAKE ITS PLACE. YOU CLAW THE MUDDY GROUND, BUT THEY PULL YOU TO THE TRUNK OF AN IMMENSE, HOLLOW TREE, AND INSIDE.");mcl_1904();print_reset("THROUGH DARK, MUSTY PASSAGES YOU'RE DRAGGED, FINALLY TO BE LEFT HANGING UPSIDE-DOWN LIKE A PLUCKED CHICKEN FROM THE CEILING OF A STONE CAVERN.");mcl_1904();print_reset("AFTER SEVERAL ATTEMPTS YOU ARE ABLE TO CUT THE VINES, AND LAND ON THE FLOOR WITH A PAINFUL THUD.");mcl_1904();pos_x=15;pos_y=0;new_mcl(AreaId.CrookedReedUnder);}
+protected void mcl_5488(){load_pic(PictureId.Shambler);load_monster(NpcId.SHAMBLING_MOUND,5);combat();party256=0;compare(winner,128);if (cmp.eq) {mcl_306();return;}compare(winner,129);if (cmp.eq) {mcl_6032();return;}varlist889=3;program(ProgramFunc.CompleteServerQuest);print_reset("THE SHAMBLERS ARE DEAD, THEIR EVER-GRASPING TENTACLES AND BRANCHES ALREADY WILTING IN THE SUN. SO WHY ARE VINES WRAPPING THEMSELVES TIGHTLY AROUND YOUR ANKLES AND PULLING AT YOU?");mcl_1904();print_reset("YOU HACK AT THEM FURIOUSLY, BUT FOR EVERY VINE YOU SEVER TWO MORE TAKE ITS PLACE. YOU CLAW THE MUDDY GROUND, BUT THEY PULL YOU TO THE TRUNK OF AN IMMENSE, HOLLOW TREE, AND INSIDE.");mcl_1904();print_reset("THROUGH DARK, MUSTY PASSAGES YOU'RE DRAGGED, FINALLY TO BE LEFT HANGING UPSIDE-DOWN LIKE A PLUCKED CHICKEN FROM THE CEILING OF A STONE CAVERN.");mcl_1904();print_reset("AFTER SEVERAL ATTEMPTS YOU ARE ABLE TO CUT THE VINES, AND LAND ON THE FLOOR WITH A PAINFUL THUD.");mcl_1904();pos_x=15;pos_y=0;new_mcl(AreaId.CrookedReedUnder);}
 /// <summary>
 /// Retreat from the third fight: the party is placed at (2,7) before the prior-spot move and the
 /// redraw.

@@ -1857,7 +1857,7 @@ namespace RALDATIA.MapDefs
 
 		protected void Func_StartUp()
 		{
-			party258 = (sint)((int)special & 127);
+			party258 = special & 127;
 			party257 = special;
 			lost = 0;
 			const_floors = 0;
@@ -1940,7 +1940,7 @@ namespace RALDATIA.MapDefs
 
 		protected void Func_PreMove()
 		{
-			party258 = (sint)((int)special & 127);
+			party258 = special & 127;
 			if (off_map != 0)
 			{
 				if (pos_y == 0)
@@ -1957,11 +1957,11 @@ namespace RALDATIA.MapDefs
 				}
 				blocked = 255;
 			}
-			if ((int)party258 == 35 && facing4 == 2)
+			if (party258 == 35 && facing4 == 2)
 			{
 				new_mcl(AreaId.Caverns);
 			}
-			if ((int)party258 == 53 && facing4 == 0 && compare_rank(PlayerRank.FWG).lt)
+			if (party258 == 53 && facing4 == 0 && compare_rank(PlayerRank.FWG).lt)
 			{
 				blocked = 255;
 			}
@@ -1981,11 +1981,10 @@ namespace RALDATIA.MapDefs
 			else
 			{
 				party257 = party258;
-				party258 = (sint)((int)special & 127);
+				party258 = special & 127;
 				if (special > 128)
 				{
-					int num = (int)special & 127;
-					switch (num)
+					switch (special & 127)
 					{
 						case 0:
 							this.ChanceOfRandomMessage();
@@ -2035,25 +2034,25 @@ namespace RALDATIA.MapDefs
 							this.GiveRectoryWelcomeMessage();
 							return;
 						case 42:
-							if ((int)this.facing4 == 0)
+							if (this.facing4 == 0)
 							{
 								print_reset("A HUGE TAPESTRY ADORNS THIS WALL.  IT DEPICTS THE ENTIRE SWORD COAST REGION.");
 							}
 							return;
 						case 43:
-							if ((int)this.facing4 == 1)
+							if (this.facing4 == 1)
 							{
 								print_reset("A COLLECTION OF THE TINY, JEWELLED DAGGERS KNOWN AS 'NEVERWINTER KNIVES' RESIDES IN A SEALED CASE ON THIS WALL.");
 							}
 							return;
 						case 44:
-							if ((int)this.facing4 == 3)
+							if (this.facing4 == 3)
 							{
 								print_reset("ONE OF THE FAMOUS WATER CLOCKS OF NEVERWINTER LIES AGAINST THIS WALL.");
 							}
 							return;
 						case 45:
-							if ((int)this.facing4 == 3)
+							if (this.facing4 == 3)
 							{
 								print_reset("YOU CAN SEE A NUMBER OF GUARDS PATROLLING THIS PASSAGEWAY.");
 							}
@@ -2088,7 +2087,7 @@ namespace RALDATIA.MapDefs
 				}
 				else
 				{
-					switch ((int)this.party258)
+					switch (this.party258)
 					{
 						case 0:
 							this.ChanceOfRandomMessage();
@@ -2115,13 +2114,13 @@ namespace RALDATIA.MapDefs
 							print_reset("YOU STAND BEFORE THE ENTRANCE TO LORD NASHER'S PALACE");
 							return;
 						case 20:
-							if ((int)this.facing4 == 0)
+							if (this.facing4 == 0)
 							{
 								print_reset("THE GUARD HERE WARNS YOU, 'THIS GATE LEADS TO THE GROVES. IT CAN BE DANGEROUS THERE.'");
 							}
 							return;
 						case 21:
-							if ((int)this.facing4 == 2)
+							if (this.facing4 == 2)
 							{
 								print_reset("THE GUARD STOPS YOU AND SAYS, 'BE CAREFUL. THIS GATE LEADS TO SOUTHSHIRE.'");
 							}
@@ -2264,7 +2263,7 @@ namespace RALDATIA.MapDefs
 			do
 			{
 				print_reset(@"'DO YOU WISH TO BUY A GEM FOR 250 GOLD OR A JEWEL FOR 2200 GOLD?'");
-				options = (sint)h_menu("GEM", "JEWEL", "EXIT");
+				options = h_menu("GEM", "JEWEL", "EXIT");
 
 				if (options != 2)
 				{
@@ -2272,34 +2271,34 @@ namespace RALDATIA.MapDefs
 					sstring item;
 					if (options == 0)
 					{
-						cost = (sint)50;
+						cost = 50;
 						item = "GEMS";
 					}
 					else
 					{
-						cost = (sint)440;
+						cost = 440;
 						item = "JEWELS";
 					}
 					program(ProgramFunc.ExchangeCoin);
-					int quantity = (int)char_platinum / (int)cost;
+					int quantity = char_platinum / cost;
 					if (quantity <= 0)
 					{
 						GiveNotEnoughMoneyMessage();
 					}
 					else
 					{
-						print_reset(@"'HOW MANY " + (string)item + " WOULD YOU LIKE TO PURCHASE. YOU HAVE MONEY FOR " + quantity + ".'");
-						sint itemQty = (sint)input_number(quantity);
-						if ((int)itemQty > 0 && TakePlatinum((int)cost * (int)itemQty, true))
+						print_reset(@"'HOW MANY " + item + " WOULD YOU LIKE TO PURCHASE. YOU HAVE MONEY FOR " + quantity + ".'");
+						sint itemQty = input_number(quantity);
+						if (itemQty > 0 && TakePlatinum(cost * itemQty, true))
 						{
 							clear_monsters();
 							if (options == 0)
 							{
-								treasure(0, 0, 0, 0, 0, (int)itemQty, 0, 255);
+								treasure(0, 0, 0, 0, 0, itemQty, 0, 255);
 							}
 							else
 							{
-								treasure(0, 0, 0, 0, 0, 0, (int)itemQty, 255);
+								treasure(0, 0, 0, 0, 0, 0, itemQty, 255);
 							}
 							combat();
 							load_pic(pic);
@@ -2307,7 +2306,7 @@ namespace RALDATIA.MapDefs
 					}
 				}
 			}
-			while ((int)options != 2);
+			while (options != 2);
 			BackOutOfTheRoom();
 		}
 
@@ -2443,9 +2442,9 @@ namespace RALDATIA.MapDefs
 		/// <returns></returns>
 		protected bool AskYesNo()
 		{
-			varlist889 = (sint)h_menu("YES", "NO");
+			varlist889 = h_menu("YES", "NO");
 			print_reset("");
-			compare((IComparable)varlist889, 1);
+			compare(varlist889, 1);
 			return varlist889 == 0;
 		}
 
@@ -2480,12 +2479,10 @@ namespace RALDATIA.MapDefs
 		{
 			if (special < 128 && random(100) < 10)
 			{
-				sint num;
 				if (time_hours < 9 || time_hours >= 21)
 				{
-					num = (sint)((int)_nightMessageCounter + 1);
-					_nightMessageCounter = num;
-					switch ((int)num)
+					_nightMessageCounter = _nightMessageCounter + 1;
+					switch ((int)_nightMessageCounter)
 					{
 						case 1:
 							print_reset("YOU NOTICE THE MANY PAVILIONS HERE SELLING ALE, THE PRODUCT THAT THE AREA IS MOST FAMOUS FOR.");
@@ -2494,13 +2491,12 @@ namespace RALDATIA.MapDefs
 							print_reset("YOU SEE TWO SAILORS HERE HEADED FOR THE HARBOR TO HELP WITH REBUILDING.");
 							return;
 					}
-					_nightMessageCounter = (sint)((int)_nightMessageCounter - 1);
+					_nightMessageCounter = _nightMessageCounter - 1;
 				}
 				else
 				{
-					num = (sint)((int)_dayMessageCounter + 1);
-					_dayMessageCounter = num;
-					switch ((int)num)
+					_dayMessageCounter = _dayMessageCounter + 1;
+					switch ((int)_dayMessageCounter)
 					{
 						case 1:
 							print_reset("YOU OVERHEAR A PASSER-BY MAKE A COMMENT ABOUT '...THESE ADVENTURER'S LOOK REALLY FAMILIAR'.");
@@ -2533,7 +2529,7 @@ namespace RALDATIA.MapDefs
 							print_reset("YOU NOTICE A GROUP OF DUCKS WADDLING TOWARD THE SHORE.");
 							return;
 					}
-					_dayMessageCounter = (sint)((int)_dayMessageCounter - 1);
+					_dayMessageCounter = _dayMessageCounter - 1;
 				}
 			}
 		}
@@ -2542,7 +2538,7 @@ namespace RALDATIA.MapDefs
 		{
 			load_pic(PictureId.MaleCityGuard);
 			print_reset("A CITY GUARD APPROACHES YOU AS YOU ENTER THE ROOM.\n\n");
-			print(@"'WELL MET, " + (string)char_name + @"! SHALL I ESCORT YOU TO YOUR PRIVATE DEPOSITORY?'");
+			print(@"'WELL MET, " + char_name + @"! SHALL I ESCORT YOU TO YOUR PRIVATE DEPOSITORY?'");
 			if (AskYesNo())
 			{
 				load_pic(PictureId.TreasurePile);
@@ -2574,7 +2570,7 @@ namespace RALDATIA.MapDefs
 
 		protected void CheckRandomOrnateTapDesc()
 		{
-			if ((int)facing4 == 3 && !_ornateTapMessage && random(100) < 20)
+			if (facing4 == 3 && !_ornateTapMessage && random(100) < 20)
 			{
 				print_reset("A MULTI-COLORED LAMP LIGHTS THIS CORNER, ITS SHUTTERS MOVING THEMSELVES.  A PASSER-BY NOTICES YOUR LOOK OF ASTONISHMENT AND GRINS.  'AYE, I CAN TELL YOU'VE NEVER SEEN ONE BEFORE.");
 				AskForEnter();
@@ -2643,7 +2639,7 @@ namespace RALDATIA.MapDefs
 			{
 				load_pic(PictureId.MaleCityGuard);
 				print_reset(@"A FIGURE APPEARS FROM THE SHADOWS: TELL ME THE PASSWORD AND YOU CAN HAVE PASSAGE!");
-				sstring password = (sstring)input_text(12);
+				sstring password = input_text(12);
 				if (((sstring)get_server_flag(TIPEC_ISLE_PWD_FLAG_ID)).CompareTo(password) != 0)
 				{
 					print_reset(@"THE MAN GRUNTS AND SHAKES HIS HEAD, AND FOR A MOMENT YOU CAN SEE A SMALL PURPLE SQUID TATTOOED ON HIS MUSCULAR NECK. 'THE DOCKS ARE DANGEROUS AT NIGHT,' HE SAYS. 'STRANGERS SHOULD STAY AWAY.'");
@@ -2658,7 +2654,7 @@ namespace RALDATIA.MapDefs
 					{
 						int quantity = 1000;
 						print_reset(@"'THE TRIP TO THE PURPLE ROCKS WILL COST YOU 1000 PP. YOU CAN PAY ME NOW AND I'LL ROW YOU OUT TO THE SHIP.'");
-						varlist889 = (sint)h_menu("PAY", "LEAVE");
+						varlist889 = h_menu("PAY", "LEAVE");
 						if (varlist889 == 1 || !TakePlatinum(quantity, true))
 						{
 							print_reset(@"THE MAN'S TINY EYES LOOK LIKE DAGGER POINTS AIMING OUTWARDS AT YOUR HEART. 'NEVER TRY TO CHEAT THE SOCIETY,' HE TELLS YOU. 'IT IS A MISTAKE THAT A PERSON CAN ONLY MAKE ONCE.'");
@@ -2703,10 +2699,10 @@ namespace RALDATIA.MapDefs
 					again = false;
 					this.facing4 = 1;
 					var password = (sstring)get_server_flag(TIPEC_ISLE_PWD_FLAG_ID);
-					print_reset("CURRENT: '" + (string)password + "' SET NEW PASSWORD.");
+					print_reset("CURRENT: '" + password + "' SET NEW PASSWORD.");
 					if (AskYesNo())
 					{
-						sstring newPassword = (sstring)input_text(12);
+						sstring newPassword = input_text(12);
 						if (newPassword.Length > 0)
 						{
 							set_server_flag(TIPEC_ISLE_PWD_FLAG_ID, newPassword);
@@ -2873,7 +2869,7 @@ namespace RALDATIA.MapDefs
 			{
 				print_reset(@"'I AM LORD NASHER. WELCOME TO NEVERWINTER MY FRIEND.'");
 				AskForEnter();
-				varlist889 = (sint)1;
+				varlist889 = 1;
 				program(ProgramFunc.RetrieveServerQuest);
 				AskForEnter();
 			}
