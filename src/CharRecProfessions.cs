@@ -160,12 +160,12 @@ namespace RALDATIA {
 		public string ToNameString() {
 			// A multi-profession uses its own class word. A single class joins the words of its
 			// active professions with '/'.
-			if ( IsMultiProfession() ) return (string)this.clss.ToWord();
+			if ( IsMultiProfession() ) return this.clss.ToWord();
 			var p = new StringBuilder();
 			foreach ( CharProfession c in this ) {
 				if ( p.Length > 0 )
 					p.Append( '/' );
-				p.Append( (string)c.ToWord() );
+				p.Append( c.ToWord() );
 			}
 			return p.ToString();
 		}

@@ -27,45 +27,45 @@ namespace RALDATIA {
 		/// </summary>
 		public bool	Tradeable			{ get { return ((ItemAttribute) Attributes & ItemAttribute.Tradeable) > 0; }
 															 set {
-																	if ( value )	Attributes = (subyte<ItemAttribute>)((ItemAttribute)Attributes | ItemAttribute.Tradeable);
-																	else			Attributes = (subyte <ItemAttribute>)((ItemAttribute)Attributes & 
-																		(ItemAttribute.Exclusive | 	ItemAttribute.Ready | ItemAttribute.Cursed | ItemAttribute.Crystal | ItemAttribute.Temporary | ItemAttribute.UnLosable |	ItemAttribute.PaymentDue)); 
+																	if ( value )	Attributes = (ItemAttribute)Attributes | ItemAttribute.Tradeable;
+																	else			Attributes = (ItemAttribute)Attributes & 
+																		(ItemAttribute.Exclusive | 	ItemAttribute.Ready | ItemAttribute.Cursed | ItemAttribute.Crystal | ItemAttribute.Temporary | ItemAttribute.UnLosable |	ItemAttribute.PaymentDue); 
 																} }	//	0,00000001
 		public bool	Exclusive			{ get { return ((ItemAttribute) Attributes & ItemAttribute.Exclusive) > 0; }
 																											 set {
-																													if ( value )	Attributes = (subyte<ItemAttribute>)((ItemAttribute)Attributes | ItemAttribute.Exclusive);
-																													else			Attributes = (subyte<ItemAttribute>)((ItemAttribute)Attributes & 
-																														(ItemAttribute.Tradeable	| 	ItemAttribute.Ready | ItemAttribute.Cursed | ItemAttribute.Crystal | ItemAttribute.Temporary | ItemAttribute.UnLosable |	ItemAttribute.PaymentDue)); 
+																													if ( value )	Attributes = (ItemAttribute)Attributes | ItemAttribute.Exclusive;
+																													else			Attributes = (ItemAttribute)Attributes & 
+																														(ItemAttribute.Tradeable	| 	ItemAttribute.Ready | ItemAttribute.Cursed | ItemAttribute.Crystal | ItemAttribute.Temporary | ItemAttribute.UnLosable |	ItemAttribute.PaymentDue); 
 																												} }	//	0,00000010
 		public bool	Ready				{ get { return ((ItemAttribute) Attributes & ItemAttribute.Ready) > 0; }
 																									 set {
-																											if ( value )	Attributes = (subyte<ItemAttribute>)((ItemAttribute)Attributes | ItemAttribute.Ready);
-																											else			Attributes = (subyte<ItemAttribute>)((ItemAttribute)Attributes &
-																												(ItemAttribute.Tradeable	| 	ItemAttribute.Exclusive | ItemAttribute.Cursed | ItemAttribute.Crystal | ItemAttribute.Temporary | ItemAttribute.UnLosable |	ItemAttribute.PaymentDue)); 
+																											if ( value )	Attributes = (ItemAttribute)Attributes | ItemAttribute.Ready;
+																											else			Attributes = (ItemAttribute)Attributes &
+																												(ItemAttribute.Tradeable	| 	ItemAttribute.Exclusive | ItemAttribute.Cursed | ItemAttribute.Crystal | ItemAttribute.Temporary | ItemAttribute.UnLosable |	ItemAttribute.PaymentDue); 
 																										} }	//	0,00000100
 		public bool	Cursed				{ get { return ((ItemAttribute) Attributes & ItemAttribute.Cursed) > 0; }
 																										 set {
-																												if ( value )	Attributes = (subyte<ItemAttribute>)((ItemAttribute)Attributes | ItemAttribute.Cursed);
-																												else			Attributes = (subyte<ItemAttribute>)((ItemAttribute)Attributes &
-																													(ItemAttribute.Tradeable	| 	ItemAttribute.Exclusive | ItemAttribute.Ready | ItemAttribute.Crystal | ItemAttribute.Temporary | ItemAttribute.UnLosable |	ItemAttribute.PaymentDue)); 
+																												if ( value )	Attributes = (ItemAttribute)Attributes | ItemAttribute.Cursed;
+																												else			Attributes = (ItemAttribute)Attributes &
+																													(ItemAttribute.Tradeable	| 	ItemAttribute.Exclusive | ItemAttribute.Ready | ItemAttribute.Crystal | ItemAttribute.Temporary | ItemAttribute.UnLosable |	ItemAttribute.PaymentDue); 
 																											} }	//	0,00001000
 		public bool	Crystal				{ get { return ((ItemAttribute) Attributes & ItemAttribute.Crystal) > 0; }
 																										 set {
-																												if ( value )	Attributes = (subyte<ItemAttribute>)((ItemAttribute)Attributes | ItemAttribute.Crystal);
-																												else			Attributes = (subyte<ItemAttribute>)((ItemAttribute)Attributes & 
-																													(ItemAttribute.Tradeable	| 	ItemAttribute.Exclusive | ItemAttribute.Ready | ItemAttribute.Cursed | ItemAttribute.Temporary | ItemAttribute.UnLosable |	ItemAttribute.PaymentDue)); 
+																												if ( value )	Attributes = (ItemAttribute)Attributes | ItemAttribute.Crystal;
+																												else			Attributes = (ItemAttribute)Attributes & 
+																													(ItemAttribute.Tradeable	| 	ItemAttribute.Exclusive | ItemAttribute.Ready | ItemAttribute.Cursed | ItemAttribute.Temporary | ItemAttribute.UnLosable |	ItemAttribute.PaymentDue); 
 																											} }	//	0,00010000
 		public bool	Temporary			{ get { return ((ItemAttribute) Attributes & ItemAttribute.Temporary) > 0; }
 																											 set {
-																													if ( value )	Attributes = (subyte<ItemAttribute>)((ItemAttribute)Attributes | ItemAttribute.Temporary);
-																													else			Attributes = (subyte<ItemAttribute>)((ItemAttribute)Attributes &
-																														(ItemAttribute.Tradeable	| 	ItemAttribute.Exclusive | ItemAttribute.Ready | ItemAttribute.Cursed | ItemAttribute.Crystal | ItemAttribute.UnLosable |	ItemAttribute.PaymentDue)); 
+																													if ( value )	Attributes = (ItemAttribute)Attributes | ItemAttribute.Temporary;
+																													else			Attributes = (ItemAttribute)Attributes &
+																														(ItemAttribute.Tradeable	| 	ItemAttribute.Exclusive | ItemAttribute.Ready | ItemAttribute.Cursed | ItemAttribute.Crystal | ItemAttribute.UnLosable |	ItemAttribute.PaymentDue); 
 																												} }	//	0,00100000
 		public bool	UnLosable			{ get { return ((ItemAttribute) Attributes & ItemAttribute.UnLosable) > 0; }
 																											 set {
-																													if ( value )	Attributes = (subyte<ItemAttribute>)((ItemAttribute)Attributes | ItemAttribute.UnLosable);
-																													else			Attributes = (subyte<ItemAttribute>)((ItemAttribute)Attributes & 
-																														(ItemAttribute.Tradeable	| 	ItemAttribute.Exclusive | ItemAttribute.Ready | ItemAttribute.Cursed | ItemAttribute.Crystal | ItemAttribute.Temporary |	ItemAttribute.PaymentDue)); 
+																													if ( value )	Attributes = (ItemAttribute)Attributes | ItemAttribute.UnLosable;
+																													else			Attributes = (ItemAttribute)Attributes & 
+																														(ItemAttribute.Tradeable	| 	ItemAttribute.Exclusive | ItemAttribute.Ready | ItemAttribute.Cursed | ItemAttribute.Crystal | ItemAttribute.Temporary |	ItemAttribute.PaymentDue); 
 																												} }	//	0,01000000
 
 		public GenRecType () {
@@ -88,21 +88,16 @@ namespace RALDATIA {
 			if ( cnt > 3 ) cnt = 3; // can't add more than three spells to scroll
 			if ( cnt > 0 ) {
 				var itemType = mage ? RALDATIA.ItemPtr.MageScroll : RALDATIA.ItemPtr.PriestScroll;
-				var num = 0;
 				var word = mage ? ItemWordId.MageScroll : ItemWordId.PrstScroll;
 				// The middle name word depends on how many spells are used. For example, two
 				// spells give 211.
-				var suffix = (ushort)(209+cnt);
-				var prefix = 0;
-				var plus = 0;
-				var save = 0;
-				var encumbrance = 1;
+				var middle = (ItemWordId)(209+cnt);
 				// Unused spell slots are zero. SpellId values are narrowed to a byte.
 				var arg0 = cnt > 0 ? (byte)spellIds[0] : (byte)0;
 				var arg1 = cnt > 1 ? (byte)spellIds[1] : (byte)0;
 				var arg2 = cnt > 2 ? (byte)spellIds[2] : (byte)0;
-				return Create( itemType, (byte)num, word, (ItemWordId) suffix, (ItemWordId) prefix, ident, (sbyte)plus, (sbyte)save, attr,
-					(ushort) encumbrance, value, arg0, arg1, arg2 );
+				return Create( itemType, 0, word, middle, ItemWordId.NO_WORD, ident, 0, 0, attr,
+					1, value, arg0, arg1, arg2 );
 			}
 			return null;
 		}
@@ -158,7 +153,7 @@ namespace RALDATIA {
 		/// already holds, except the attribute flags, which are always reassigned.
 		/// </summary>
 		public void FromXml ( XNode n ) {
-			this.Id = (ushort)n.GetUShort( "Id" );
+			this.Id = n.GetUShort( "Id" );
 			var nn = n.SelectNode( "Name" );
 			if ( nn.Valid ) this.NameNum.FromXml( nn );
 			// Set from the plain Name text and then cleared below if any name word is set, so a
@@ -167,7 +162,7 @@ namespace RALDATIA {
 			for ( var i = 0 ; i < 3 ; i++ )
 				if ( (ushort)this.NameNum[i] > 0 ) this.TrueName = sstring.Empty;
 			// The current ItemPtr is the fallback when the element is missing or doesn't parse.
-			this.ItemPtr = (subyte<ItemPtr>)(ItemPtr)n.GetEnum( "ItemPtr", typeof( ItemPtr ), (ItemPtr)this.ItemPtr );
+			this.ItemPtr = (ItemPtr)n.GetEnum( "ItemPtr", typeof( ItemPtr ), (ItemPtr)this.ItemPtr );
 			var s = n.SelectNode( "Stats" );
 			this.Plus					= s.GetSByte( "@Plus", this.Plus );
 			this.PlusSave				= s.GetSByte( "@PlusSave", this.PlusSave );
@@ -180,10 +175,10 @@ namespace RALDATIA {
 			this.Crystal				= s.GetBool( "@Crystal" );
 			this.Temporary				= s.GetBool( "@Temporary" );
 			this.UnLosable				= s.GetBool( "@UnLosable" );
-			this.Identified				= (IdentifiedWord)s.GetByte( "@Identified", (byte)(IdentifiedWord)this.Identified );
-			this.Encumberance			= (ushort)n.GetUShort( "Encumberance", this.Encumberance );
-			this.NumItems				= (subyte)n.GetByte( "NumItems", this.NumItems );
-			this.Value					= (ushort)n.GetUShort( "Value", this.Value );
+			this.Identified				= (IdentifiedWord)s.GetByte( "@Identified", this.Identified );
+			this.Encumberance			= n.GetUShort( "Encumberance", this.Encumberance );
+			this.NumItems				= n.GetByte( "NumItems", this.NumItems );
+			this.Value					= n.GetUShort( "Value", this.Value );
 			nn = n.SelectNode( "Specials" );
 			if ( nn.Valid ) this.Special.FromXml( nn );
 		}

@@ -14,12 +14,12 @@ namespace RALDATIA
     public struct sint : ISecure, IParse, IConvertible
     {
         // Largest sint possible using this packing method.
-        public const int MaxValue = (int)(1 << 25) - 1;
+        public const int MaxValue = (1 << 25) - 1;
         /// <summary>
         /// -2^25 = -33554432. Its magnitude 2^25 needs bit 25, which byte 0 keeps as the inverted
         /// top 2 bits of Byte3.
         /// </summary>
-        public const int MinValue = (int)(-1 << 25);
+        public const int MinValue = -1 << 25;
 
         // Randomised salt 
         static SplitInt BigSalt = SplitInt.Randomize();
@@ -95,7 +95,7 @@ namespace RALDATIA
                 byte salt = work.Salt;
                 byte salt5 = (byte)(salt << 5);
                 // The magnitude is encoded, and the sign is kept as a separate flag.
-                SplitInt use = (SplitInt)(value < 0 ? -value : value);
+                SplitInt use = value < 0 ? -value : value;
                 unchecked
                 {
                     // The order matters: Byte3 is built from the new Byte1, so Byte1 must be set

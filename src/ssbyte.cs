@@ -13,8 +13,8 @@ namespace RALDATIA
     [DebuggerDisplay("{Value}")]
     public struct ssbyte : ISecure, IParse, IConvertible
     {
-        // Largest sint possible using this packing method.
-        public const sbyte MaxValue = (sbyte)sbyte.MaxValue;
+        // Largest ssbyte possible using this packing method.
+        public const sbyte MaxValue = sbyte.MaxValue;
         public const sbyte MinValue = sbyte.MinValue;
 
         // Randomised salt 
@@ -113,7 +113,7 @@ namespace RALDATIA
             while (work.Byte0L == 0)
                 work = SplitShort.Randomize();
 
-            SplitShort use = (SplitShort)value;
+            SplitShort use = value;
             byte delta = work.Byte0L;
             unchecked
             {

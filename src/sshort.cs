@@ -12,7 +12,7 @@ namespace RALDATIA
     [DebuggerDisplay("{Value}")]
     public struct sshort : ISecure, IParse, IConvertible
     {
-        // Largest sint possible using this packing method.
+        // Largest sshort possible using this packing method.
         public const short MaxValue = short.MaxValue;
         public const short MinValue = short.MinValue;
 
