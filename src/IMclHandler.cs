@@ -40,7 +40,7 @@ namespace RALDATIA
         void treasure(int a, int b, int c, int d, int e, int f, int g, int h);
         void add_exp(int a, int b);
 
-        void add_item_treasure(int a);
+        void add_item_treasure(int itemId);
         void add_item_treasure(GenRecType genrec);
 
         void combat();
@@ -49,23 +49,23 @@ namespace RALDATIA
 
         CharRecType character { get; }
 
-        int random(int a);
+        int random(int range);
         int h_menu(params string[] choices);
 
-        void load_char_from_slot(int a);
+        void load_char_from_slot(int slot);
         void load_map(int a, int b, int c);
         void load_walls(int a, int b, int c);
 
-        void save_table(int a, byte[] b, int c);
-        int get_table(byte[] a, int b);
+        void save_table(int value, byte[] table, int index);
+        int get_table(byte[] table, int index);
 
-        void program(ProgramFunc a);
-        void load_pic(PictureId a);
-        void print(object a);
+        void program(ProgramFunc func);
+        void load_pic(PictureId picture);
+        void print(object text);
         void print_return();
-        void print_return(object a);
+        void print_return(object text);
         void print_reset();
-        void print_reset(object a);
+        void print_reset(object text);
         string input_text(int max_length);
         /// <summary>
         /// Returns a UInt16, so a max_value above 65535 can never be reached.
@@ -74,7 +74,7 @@ namespace RALDATIA
         void exit(MclFunc nextFunc);
         void step_back();
 
-        void find_item(int a);
+        void find_item(int itemId);
         /// <summary>
         /// The three words are passed in reverse order: word3 first, then word2, then word1.
         /// destroy uses the same order.

@@ -98,7 +98,7 @@ namespace RALDATIA.Stubs
         public void load_monster(string name, NpcId npc, int count, int round, NpcId npc_icon) => Record(nameof(load_monster), name, npc, count, round, npc_icon);
         public void treasure(int a, int b, int c, int d, int e, int f, int g, int h) => Record(nameof(treasure), a, b, c, d, e, f, g, h);
         public void add_exp(int a, int b) => Record(nameof(add_exp), a, b);
-        public void add_item_treasure(int a) => Record(nameof(add_item_treasure), a);
+        public void add_item_treasure(int itemId) => Record(nameof(add_item_treasure), itemId);
         public void add_item_treasure(GenRecType genrec) => Record(nameof(add_item_treasure), genrec);
         /// <summary>
         /// The outcome stays in winner, as the caller set it.
@@ -113,7 +113,7 @@ namespace RALDATIA.Stubs
         }
 
         public CharRecType character => Character;
-        public int random(int a) => _random.Next(a);
+        public int random(int range) => _random.Next(range);
 
         public int h_menu(params string[] choices)
         {
@@ -121,39 +121,39 @@ namespace RALDATIA.Stubs
             return int.Parse(Answer(string.Join(" / ", choices)));
         }
 
-        public void load_char_from_slot(int a) => Record(nameof(load_char_from_slot), a);
+        public void load_char_from_slot(int slot) => Record(nameof(load_char_from_slot), slot);
         public void load_map(int a, int b, int c) => Record(nameof(load_map), a, b, c);
         public void load_walls(int a, int b, int c) => Record(nameof(load_walls), a, b, c);
-        public void save_table(int a, byte[] b, int c) => b[c] = (byte)a;
-        public int get_table(byte[] a, int b) => a[b];
+        public void save_table(int value, byte[] table, int index) => table[index] = (byte)value;
+        public int get_table(byte[] table, int index) => table[index];
         /// <summary>
         /// MoveForward moves the party one square the way it faces (0 north, toward y 0, then
         /// clockwise); the other programs are only recorded.
         /// </summary>
-        public void program(ProgramFunc a)
+        public void program(ProgramFunc func)
         {
-            Record(nameof(program), a);
-            if (a != ProgramFunc.MoveForward) return;
+            Record(nameof(program), func);
+            if (func != ProgramFunc.MoveForward) return;
             var facing = this[MemLoc.facing4];
             this[MemLoc.pos_x] += facing == 1 ? 1 : facing == 3 ? -1 : 0;
             this[MemLoc.pos_y] += facing == 2 ? 1 : facing == 0 ? -1 : 0;
         }
-        public void load_pic(PictureId a) => Record(nameof(load_pic), a);
+        public void load_pic(PictureId picture) => Record(nameof(load_pic), picture);
 
-        public void print(object a)
+        public void print(object text)
         {
-            Record(nameof(print), a);
-            Text.Add(a.ToString());
+            Record(nameof(print), text);
+            Text.Add(text.ToString());
         }
 
         public void print_return() => Record(nameof(print_return));
-        public void print_return(object a) => print(a);
+        public void print_return(object text) => print(text);
         public void print_reset() => Record(nameof(print_reset));
 
-        public void print_reset(object a)
+        public void print_reset(object text)
         {
-            Record(nameof(print_reset), a);
-            Text.Add(a.ToString());
+            Record(nameof(print_reset), text);
+            Text.Add(text.ToString());
         }
 
         public string input_text(int max_length)
@@ -189,7 +189,7 @@ namespace RALDATIA.Stubs
 
         private void Found(bool found) => cmp = new CompareResults(found ? 0 : 1);
 
-        public void find_item(int a) => Found(Items.Any(i => i.Id == a));
+        public void find_item(int itemId) => Found(Items.Any(i => i.Id == itemId));
         public void find_item(ItemPtr itemPtr, ItemWordId word3, ItemWordId word2, ItemWordId word1) => Found(Carried(word3, word2, word1) != null);
 
         public void destroy(ItemPtr itemPtr, ItemWordId word3, ItemWordId word2, ItemWordId word1)

@@ -160,9 +160,9 @@ namespace RALDATIA.MapDefs
         /// <summary>
         /// Equal, and true, when the party carries the item.
         /// </summary>
-        protected bool find_item(int a)
+        protected bool find_item(int itemId)
         {
-            _host.find_item(a);
+            _host.find_item(itemId);
             return (cmp = _host.cmp).eq;
         }
 
@@ -197,11 +197,11 @@ namespace RALDATIA.MapDefs
         #endregion
 
         #region Calls to the host
-        protected void print(object a) => _host.print(a);
-        protected void print_reset(object a) => _host.print_reset(a);
+        protected void print(object text) => _host.print(text);
+        protected void print_reset(object text) => _host.print_reset(text);
         protected void print_return() => _host.print_return();
-        protected void load_pic(PictureId a) => _host.load_pic(a);
-        protected void program(ProgramFunc a) => _host.program(a);
+        protected void load_pic(PictureId picture) => _host.load_pic(picture);
+        protected void program(ProgramFunc func) => _host.program(func);
         protected void clear_monsters() => _host.clear_monsters();
         protected void load_monster(NpcId npc, int count) => _host.load_monster(npc.ToString(), npc, count, 0, npc);
         protected void load_monster(NpcId[] types, byte[] counts, int index) => load_monster(types[index], counts[index]);
@@ -209,21 +209,21 @@ namespace RALDATIA.MapDefs
         protected void treasure(int a, int b, int c, int d, int e, int f, int g, int h) => _host.treasure(a, b, c, d, e, f, g, h);
         protected void add_exp(int a, int b) => _host.add_exp(a, b);
         protected void damage(int a, int b, int c, int d, int e) => _host.damage(a, b, c, d, e);
-        protected int random(int a) => _host.random(a);
+        protected int random(int range) => _host.random(range);
         protected int h_menu(params string[] choices) => _host.h_menu(choices);
         protected string input_text(int max_length) => _host.input_text(max_length);
         protected ushort input_number(int max_value) => _host.input_number(max_value);
-        protected void load_char_from_slot(int a) => _host.load_char_from_slot(a);
+        protected void load_char_from_slot(int slot) => _host.load_char_from_slot(slot);
         protected void load_map(int a, int b, int c) => _host.load_map(a, b, c);
         protected void load_walls(int a, int b, int c) => _host.load_walls(a, b, c);
-        protected int get_table(byte[] a, int b) => _host.get_table(a, b);
-        protected void save_table(int a, byte[] b, int c) => _host.save_table(a, b, c);
+        protected int get_table(byte[] table, int index) => _host.get_table(table, index);
+        protected void save_table(int value, byte[] table, int index) => _host.save_table(value, table, index);
         protected void destroy(ItemPtr itemPtr, ItemWordId word3, ItemWordId word2, ItemWordId word1) => _host.destroy(itemPtr, word3, word2, word1);
         protected string get_server_flag(string flag) => _host.get_server_flag(flag);
         protected void set_server_flag(string flag, string value) => _host.set_server_flag(flag, value);
         protected void step_back() => _host.step_back();
         protected bool test_mode => _host.test_mode;
-        protected void add_item_treasure(int a) => _host.add_item_treasure(a);
+        protected void add_item_treasure(int itemId) => _host.add_item_treasure(itemId);
         #endregion
 
         #region Helpers
