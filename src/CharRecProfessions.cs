@@ -274,14 +274,14 @@ namespace RALDATIA {
 		#region IEnumerable Members
 
 		public IEnumerator GetEnumerator () {
-			return new TokenEnumerator( this );
+			return new ProfessionEnumerator( this );
 		}
 
-		private class TokenEnumerator : IEnumerator {
+		private class ProfessionEnumerator : IEnumerator {
 			int position = -1;
-			CharRecProfessions t;
+			CharRecProfessions professions;
 
-			public TokenEnumerator ( CharRecProfessions list ) { t = list; }
+			public ProfessionEnumerator ( CharRecProfessions list ) { professions = list; }
 
 			#region IEnumerator Members
 
@@ -290,7 +290,7 @@ namespace RALDATIA {
 				// level.
 				while ( position < 9 ) {
 					position++;
-					if ( t.Is( (CharProfession) position ) ) return true;
+					if ( professions.Is( (CharProfession) position ) ) return true;
 				}
 				return false;
 			}
